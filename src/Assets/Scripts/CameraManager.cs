@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class CameraManager : MonoBehaviour {
+    public static GameObject m_cameraToLookAt = null;
+}

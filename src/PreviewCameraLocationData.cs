@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class PreviewCameraLocationData : MonoBehaviour
+{
+	public float m_initialOffset;
+
+	public Vector3 m_target;
+
+	public int m_order;
+
+	public float m_radius = 50;
+
+	public float m_height = 30;
+
+	public float m_timeForOneRevolution = 10;
+
+	public float m_duration = 5;
+
+	// Use this for initialization
+	void Start ()
+	{
+		m_target = gameObject.transform.position;
+
+	}
+}

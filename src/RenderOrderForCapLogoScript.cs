@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class RenderOrderForCapLogoScript : MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+		renderer.material.renderQueue = 2001;
+	}
+}
