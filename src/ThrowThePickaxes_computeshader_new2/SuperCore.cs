@@ -12,6 +12,10 @@ public class LevelRecord
     public float		m_fastestTime;
     public int			m_starMask;
 
+    // Star bit flags of m_starMask.
+    public const int	STARTYPE_COMPLETE = 1;
+    public const int	STARTYPE_PERFECT = 2;
+    public const int	STARTYPE_BESTTIME = 4;
 
     public LevelRecord()
     {

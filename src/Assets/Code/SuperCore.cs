@@ -363,6 +363,7 @@ public class SuperCore
 	/// </summary>
 	public void reset()
 	{
+		PlayerPrefs.DeleteAll();
 		PlayerPrefs.SetInt( "saveversion", m_thisSaveVersion );
 		PlayerPrefs.Save();
 

@@ -10,6 +10,7 @@ public class HeliSpawnerScript : MonoBehaviour
     void Start()
     {
         m_superCore = SuperCore.instance();
+        m_superCore.processMode();
 
         GameObject spawnObject = GameObject.FindGameObjectWithTag("Spawn");
         Object resourceHeli = null;
