@@ -35,7 +35,6 @@ namespace UnityEngine
 	public enum ScaleMode
 	{
 		StretchToFill,
-		ScaleAndCrop,
 		ScaleToFit
 	}
 
@@ -81,8 +80,6 @@ namespace UnityEngine
 	public class GUISkin
 	{
 		GUIStyle m_label = new GUIStyle();
-
-		public GUIStyle label { get { return m_label; } }
 
 		public GUIStyle GetStyle(string name) { return m_label; }
 	}

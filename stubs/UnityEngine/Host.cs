@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal static List<GameObject> s_objects = new List<GameObject>();
 		internal static List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
 		internal static List<Object> s_toDestroy = new List<Object>();
-		internal static List<KeyValuePair<float, Object>> s_timedDestroys = new List<KeyValuePair<float, Object>>();
 		static List<KeyValuePair<string, Action>> s_scenes = new List<KeyValuePair<string, Action>>();
 		internal static Dictionary<string, Object> s_resources = new Dictionary<string, Object>();
 		static Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
@@ -39,7 +38,6 @@ namespace UnityEngine
 			s_objects.Clear();
 			s_behaviours.Clear();
 			s_toDestroy.Clear();
-			s_timedDestroys.Clear();
 			s_scenes.Clear();
 			s_resources.Clear();
 			drawn.Clear();
@@ -70,17 +68,6 @@ namespace UnityEngine
 		}
 
 		public static string sceneName { get { return s_loadedLevel >= 0 ? s_scenes[s_loadedLevel].Key : ""; } }
-
-		public static IEnumerable<string> sceneNames
-		{
-			get
-			{
-				foreach (KeyValuePair<string, Action> s in s_scenes)
-				{
-					yield return s.Key;
-				}
-			}
-		}
 
 		// A prefab: an object outside the scene that Resources.Load hands out.
 		public static void RegisterResource(string path, Object asset)
@@ -131,7 +118,6 @@ namespace UnityEngine
 			{
 				s_fixedAccumulator -= Time.fixedDeltaTime;
 				Time.s_inFixed = true;
-				Time.s_time += Time.fixedDeltaTime;
 				broadcast("FixedUpdate", null);
 				Physics.step(Time.fixedDeltaTime);
 				Time.s_inFixed = false;
@@ -147,14 +133,6 @@ namespace UnityEngine
 			broadcast("OnGUI", null);
 
 			Input.endFrame();
-			for (int i = s_timedDestroys.Count - 1; i >= 0; i--)
-			{
-				if (s_timedDestroys[i].Key <= Time.time)
-				{
-					s_toDestroy.Add(s_timedDestroys[i].Value);
-					s_timedDestroys.RemoveAt(i);
-				}
-			}
 			destroyPending();
 			loadRequested();
 		}
@@ -437,7 +415,6 @@ namespace UnityEngine
 	{
 		internal static float s_deltaTime;
 		internal static float s_realtime;
-		internal static float s_time;
 		internal static bool s_inFixed;
 		static float s_timeScale = 1;
 
@@ -445,7 +422,6 @@ namespace UnityEngine
 		{
 			s_deltaTime = 0;
 			s_realtime = 0;
-			s_time = 0;
 			s_inFixed = false;
 			s_timeScale = 1;
 		}
@@ -453,7 +429,6 @@ namespace UnityEngine
 		public static float deltaTime { get { return s_inFixed ? fixedDeltaTime : s_deltaTime; } }
 		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float realtimeSinceStartup { get { return s_realtime; } }
-		public static float time { get { return s_time; } }
 		public static float timeScale { get { return s_timeScale; } set { s_timeScale = value; } }
 	}
 
@@ -487,7 +462,6 @@ namespace UnityEngine
 
 		public static void LoadLevel(int index) { Host.s_requestedLevel = index; }
 		public static int loadedLevel { get { return Host.s_loadedLevel; } }
-		public static string loadedLevelName { get { return Host.sceneName; } }
 
 		public static void Quit() { Host.Quit(); }
 

@@ -65,18 +65,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void Destroy(Object o, float delay)
-		{
-			if (delay <= 0)
-			{
-				Destroy(o);
-			}
-			else if (o)
-			{
-				Host.s_timedDestroys.Add(new KeyValuePair<float, Object>(Time.time + delay, o));
-			}
-		}
-
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o is Component ? ((Component)o).gameObject : o as GameObject;
@@ -122,7 +110,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : class { return m_gameObject.GetComponent<T>(); }
 		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public T[] GetComponentsInChildren<T>() where T : class { return m_gameObject.GetComponentsInChildren<T>(); }
 		public void SendMessage(string method) { m_gameObject.SendMessage(method); }
 		public void SendMessage(string method, object value, SendMessageOptions options) { m_gameObject.SendMessage(method, value, options); }
@@ -153,7 +140,6 @@ namespace UnityEngine
 		internal bool m_awoken;
 		internal bool m_started;
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class GameObject : Object
@@ -209,12 +195,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component
 		{
-			return (T)AddComponent(typeof(T));
-		}
-
-		public Component AddComponent(Type type)
-		{
-			Component c = (Component)Activator.CreateInstance(type);
+			T c = (T)Activator.CreateInstance(typeof(T));
 			attach(c);
 			Host.added(c);
 			return c;
@@ -233,18 +214,6 @@ namespace UnityEngine
 				if (c is T && c.alive)
 				{
 					return c as T;
-				}
-			}
-			return null;
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in m_components)
-			{
-				if (type.IsInstanceOfType(c) && c.alive)
-				{
-					return c;
 				}
 			}
 			return null;

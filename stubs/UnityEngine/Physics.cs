@@ -8,10 +8,7 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force,
-		Acceleration,
-		Impulse,
-		VelocityChange
+		Force
 	}
 
 	public class Rigidbody : Component
@@ -34,21 +31,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			switch (mode)
-			{
-			case ForceMode.Force:
-				m_force += force;
-				break;
-			case ForceMode.Acceleration:
-				m_force += force * mass;
-				break;
-			case ForceMode.Impulse:
-				velocity += force / mass;
-				break;
-			case ForceMode.VelocityChange:
-				velocity += force;
-				break;
-			}
+			m_force += force;
 		}
 
 		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForceAtPosition(force, position, ForceMode.Force); }
@@ -91,7 +74,7 @@ namespace UnityEngine
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 
 		// The nearest rigidbody up the parent chain.
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get
 			{
@@ -148,7 +131,6 @@ namespace UnityEngine
 	public struct WheelHit
 	{
 		public Vector3 point;
-		public Collider collider;
 	}
 
 	public class WheelCollider : Collider
@@ -188,7 +170,6 @@ namespace UnityEngine
 			if (Physics.Raycast(transform.position, -transform.up, out ray, radius + suspensionDistance))
 			{
 				hit.point = ray.point;
-				hit.collider = ray.collider;
 				return true;
 			}
 			return false;
@@ -234,19 +215,15 @@ namespace UnityEngine
 
 	public struct ContactPoint
 	{
-		public Vector3 point;
-		public Collider thisCollider;
 		public Collider otherCollider;
 	}
 
 	public class Collision
 	{
-		public Collider collider;
+		internal Collider m_collider;
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+		public GameObject gameObject { get { return m_collider.gameObject; } }
 	}
 
 	public enum ConfigurableJointMotion
@@ -497,11 +474,8 @@ namespace UnityEngine
 		static Collision collision(Collider self, Collider other)
 		{
 			Collision c = new Collision();
-			c.collider = other;
-			c.contacts = new ContactPoint[] { new ContactPoint { point = other.ClosestPointOnBounds(self.transform.position), thisCollider = self, otherCollider = other } };
-			Rigidbody a = self.attachedRigidbody;
-			Rigidbody b = other.attachedRigidbody;
-			c.relativeVelocity = (a != null ? a.velocity : Vector3.zero) - (b != null ? b.velocity : Vector3.zero);
+			c.m_collider = other;
+			c.contacts = new ContactPoint[] { new ContactPoint { otherCollider = other } };
 			return c;
 		}
 

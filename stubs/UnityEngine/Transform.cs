@@ -25,12 +25,6 @@ namespace UnityEngine
 			set { m_localRotation = Quaternion.Euler(value); }
 		}
 
-		internal Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 position
 		{
 			get { return m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
