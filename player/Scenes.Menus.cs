@@ -25,17 +25,6 @@ public static partial class Scenes
 		drop.m_audioTime = 0.5f;
 	}
 
-	// TitleScreen and MenuScene hold the same: the main menu system picks its first menu from SuperCore.
-	static void title()
-	{
-		mainMenus();
-	}
-
-	static void menu()
-	{
-		mainMenus();
-	}
-
 	static void credits()
 	{
 		menuScene<CreditsMusicScript>();
@@ -63,7 +52,6 @@ public static partial class Scenes
 		menuScene<TitleMusicScript>();
 		menuCamera();
 		chopperStage<ChopperSelectMovementScript>();
-		levelShots();
 
 		GameObject logo = obj("Logo", new Vector3(0, 4, 6));
 		LogoTilter tilter = logo.AddComponent<LogoTilter>();
@@ -124,10 +112,7 @@ public static partial class Scenes
 		for (int i = 0; i < LevelHandler.getNumberOfLevels(); i++)
 		{
 			string shot = LevelHandler.getLevelShotName(i);
-			if (Resources.Load("LevelShots/" + shot) == null)
-			{
-				Host.RegisterResource("LevelShots/" + shot, new Texture(shot, 256, 144));
-			}
+			Host.RegisterResource("LevelShots/" + shot, new Texture(shot, 256, 144));
 		}
 	}
 }

@@ -22,15 +22,17 @@ public static partial class Scenes
 			Host.RegisterResource("Fonts/Asap" + size + "/Asap" + size, new Font("Asap" + size));
 		}
 		prefabs();
+		LevelHandler.poke();
+		levelShots();
 		scene("BootScene", boot);
 		scene("SplashScene", splash);
-		scene("TitleScreen", title);
-		scene("MenuScene", menu);
+		// TitleScreen and MenuScene hold the same: the main menu system picks its first menu from SuperCore.
+		scene("TitleScreen", mainMenus);
+		scene("MenuScene", mainMenus);
 		scene("HowToPlayScene", howToPlay);
 		scene("CreditsScene", credits);
 		scene("GameCompleteScene", gameComplete);
 		scene("UnlockScene", unlock);
-		LevelHandler.poke();
 		for (int i = 0; i < LevelHandler.getNumberOfLevels(); i++)
 		{
 			int level = i;

@@ -69,15 +69,9 @@ namespace UnityEngine
 
 		public static string sceneName { get { return s_loadedLevel >= 0 ? s_scenes[s_loadedLevel].Key : ""; } }
 
-		// A prefab: an object outside the scene that Resources.Load hands out.
+		// What Resources.Load hands out under that path: a texture, a font, or a prefab made with Prefab().
 		public static void RegisterResource(string path, Object asset)
 		{
-			if (asset is GameObject)
-			{
-				GameObject go = (GameObject)asset;
-				go.m_asset = true;
-				s_objects.Remove(go);
-			}
 			s_resources[path] = asset;
 		}
 
@@ -212,9 +206,7 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Exception inner = e.InnerException;
-				errors.Add(b.GetType().Name + "." + method + ": " + inner);
-				Console.Error.WriteLine(b.GetType().Name + "." + method + ": " + inner);
+				Debug.LogError(b.GetType().Name + "." + method + ": " + e.InnerException);
 			}
 			return true;
 		}
@@ -267,29 +259,10 @@ namespace UnityEngine
 		// Awake for a script; a sound or particle system set to play on awake starts.
 		static void wake(Component c)
 		{
-			MonoBehaviour b = c as MonoBehaviour;
-			AudioSource a = c as AudioSource;
-			ParticleSystem p = c as ParticleSystem;
-			if (b != null && !b.m_awoken && b.alive)
+			if (!c.m_awoken && c.alive)
 			{
-				b.m_awoken = true;
-				send(b, "Awake", null);
-			}
-			else if (a != null && !a.m_woken)
-			{
-				a.m_woken = true;
-				if (a.playOnAwake)
-				{
-					a.Play();
-				}
-			}
-			else if (p != null && !p.m_woken)
-			{
-				p.m_woken = true;
-				if (p.playOnAwake)
-				{
-					p.Play();
-				}
+				c.m_awoken = true;
+				c.awake();
 			}
 		}
 

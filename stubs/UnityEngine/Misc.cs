@@ -11,8 +11,15 @@ namespace UnityEngine
 		public float volume = 1;
 		public bool loop;
 		public bool playOnAwake;
-		internal bool m_woken;
 		bool m_playing;
+
+		internal override void awake()
+		{
+			if (playOnAwake)
+			{
+				Play();
+			}
+		}
 
 		public bool isPlaying { get { return m_playing; } }
 		public void Play() { m_playing = true; }
@@ -22,12 +29,19 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool playOnAwake;
-		internal bool m_woken;
 		public bool enableEmission = true;
 		public float emissionRate = 10;
 		public float startSpeed = 5;
 		bool m_playing;
 		float m_time;
+
+		internal override void awake()
+		{
+			if (playOnAwake)
+			{
+				Play();
+			}
+		}
 
 		public bool isPlaying { get { return m_playing; } }
 		public float time { get { return m_time; } }

@@ -102,6 +102,10 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject m_gameObject;
+		internal bool m_awoken;
+
+		// Once, when its object is first active in the scene.
+		internal virtual void awake() { }
 
 		public GameObject gameObject { get { return m_gameObject; } }
 		public Transform transform { get { return m_gameObject.transform; } }
@@ -137,9 +141,9 @@ namespace UnityEngine
 	// Scripts: their messages are found by name and sent by the Host in Unity's order.
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool m_awoken;
 		internal bool m_started;
 
+		internal override void awake() { Host.send(this, "Awake", null); }
 	}
 
 	public class GameObject : Object
@@ -295,26 +299,6 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
-			{
-				string[] path = name.Trim('/').Split('/');
-				foreach (GameObject root in Host.live())
-				{
-					if (root.transform.parent == null && root.name == path[0] && root.activeInHierarchy)
-					{
-						Transform t = root.transform;
-						for (int i = 1; i < path.Length && t != null; i++)
-						{
-							t = t.m_children.Find(c => c.name == path[i] && c.gameObject.m_activeSelf);
-						}
-						if (t != null)
-						{
-							return t.gameObject;
-						}
-					}
-				}
-				return null;
-			}
 			foreach (GameObject go in Host.live())
 			{
 				if (go.name == name && go.activeInHierarchy)
@@ -377,18 +361,10 @@ namespace UnityEngine
 					continue;
 				}
 				Component cc = (Component)c.cloneShallow();
+				cc.m_awoken = false;
 				if (cc is MonoBehaviour)
 				{
-					((MonoBehaviour)cc).m_awoken = false;
 					((MonoBehaviour)cc).m_started = false;
-				}
-				if (cc is AudioSource)
-				{
-					((AudioSource)cc).m_woken = false;
-				}
-				if (cc is ParticleSystem)
-				{
-					((ParticleSystem)cc).m_woken = false;
 				}
 				copy.attach(cc);
 				Host.registerComponent(cc);
