@@ -135,6 +135,9 @@ public static partial class Scenes
 		GameObject hub = obj("ExpanderHub", new Vector3(-8, 1, -8));
 		ExpanderScript expander = obj("Expander", new Vector3(2, 0, 0), hub).AddComponent<ExpanderScript>();
 		expander.m_frequency = 0.5f;
+		// Out and back over one unit, again and again.
+		expander.m_movementCurve = new AnimationCurve(new float[] { 0, 0.5f, 1 }, new float[] { 0, 1, 0 });
+		expander.m_movementCurve.postWrapMode = WrapMode.Loop;
 
 		GameObject bobbing = obj("BobbingPlatform", new Vector3(8, 1, -8));
 		box(bobbing, new Vector3(3, 0.3f, 3));
@@ -150,7 +153,13 @@ public static partial class Scenes
 		obj("Follower", Vector3.zero).AddComponent<CopyPositionScript>().source = bobbing;
 		obj("Twin", Vector3.zero).AddComponent<CopyTransformScript>().m_targetGO = circling;
 
-		obj("Rocker", new Vector3(-4, 1, 10)).AddComponent<RockInPlay>().speed = 30;
+		// Rocks about its own right axis, both ways.
+		RockInPlay rocker = obj("Rocker", new Vector3(-4, 1, 10)).AddComponent<RockInPlay>();
+		rocker.speed = 2;
+		rocker.m_maximumDeflection = 20;
+		rocker.m_localAxes = true;
+		rocker.m_aroundUp = false;
+		rocker.m_aroundRight = true;
 		obj("Spinner", new Vector3(0, 1, 10)).AddComponent<RotateInPlay>().speed = 45;
 		obj("Windmill", new Vector3(4, 3, 10)).AddComponent<SimpleRotate>().speed = 90;
 

@@ -1,7 +1,7 @@
 // The host's part: PrototypeScene, for the scripts that no game scene carries. The chosen chopper flies as in a
-// level, with the powerup hook under it and cargo beside it; S or the helipad swaps it for the truck; the car, the
-// boat and its buoys take the arrow keys too; a target stands before the chopper for the attack chopper's bullets;
-// plants, dust and shadows react to the chopper. The camera follows the active vehicle.
+// level, with the powerup hook under it and cargo beside it; S or the helipad swaps it for the truck; a target
+// stands before the chopper for the attack chopper's bullets; plants, dust and shadows react to the chopper. The
+// camera follows the active vehicle. CarScene and BoatScene hold the car and the boat, each alone with its keys.
 using UnityEngine;
 
 public static partial class Scenes
@@ -11,13 +11,7 @@ public static partial class Scenes
 		// Open ground, without bounds, for the vehicles to roam.
 		flightKit(new Vector3(0, 0.4f, 0));
 
-		obj("PointsOfInterest", Vector3.zero).AddComponent<PointOfInterestSystemScript>();
-		GameObject camera = obj("Main Camera", new Vector3(4, 3, -4), tag: "MainCamera");
-		camera.AddComponent<Camera>();
-		camera.AddComponent<CameraManager>();
-		DynamicCameraMover mover = camera.AddComponent<DynamicCameraMover>();
-		mover.m_cameraTargetGO = obj("CameraTarget", Vector3.zero);
-		mover.m_dofControllerGO = obj("DofController", Vector3.zero);
+		followCamera();
 		obj("Billboard", new Vector3(-2, 2, 4)).AddComponent<FaceCameraScript>();
 
 		// The powerup hook follows the chopper's attach point; the cargo's handle snaps onto the hook.
@@ -51,9 +45,6 @@ public static partial class Scenes
 		helipad.m_truckSpawnGO = obj("TruckSpawn", new Vector3(-6, 1, 5));
 		helipad.m_chopperSpawnGO = obj("ChopperSpawn", new Vector3(-6, 1, -5));
 
-		car(new Vector3(-15, 0.3f, -10));
-		boat(new Vector3(10, 0, -15));
-
 		// The attack chopper's bullets take health off the target before it until it dies and goes.
 		GameObject target = obj("Target", new Vector3(0, 1, 8));
 		box(target, new Vector3(2, 2, 1));
@@ -67,6 +58,35 @@ public static partial class Scenes
 		GameObject shadow = obj("PaintedShadow", new Vector3(-15, 0.01f, -10));
 		shadow.AddComponent<Renderer>();
 		shadow.AddComponent<SetShadowAlpha>().m_alpha = 0.5f;
+	}
+
+	// The main camera that follows the vehicle which sets itself as its target.
+	static void followCamera()
+	{
+		obj("PointsOfInterest", Vector3.zero).AddComponent<PointOfInterestSystemScript>();
+		GameObject camera = obj("Main Camera", new Vector3(4, 3, -4), tag: "MainCamera");
+		camera.AddComponent<Camera>();
+		camera.AddComponent<CameraManager>();
+		DynamicCameraMover mover = camera.AddComponent<DynamicCameraMover>();
+		mover.m_cameraTargetGO = obj("CameraTarget", Vector3.zero);
+		mover.m_dofControllerGO = obj("DofController", Vector3.zero);
+	}
+
+	// CarScene: the car on open ground, the camera following it.
+	static void carScene()
+	{
+		box(obj("Ground", new Vector3(0, -0.5f, 0)), new Vector3(200, 1, 200));
+		followCamera();
+		car(new Vector3(0, 0.3f, 0));
+	}
+
+	// BoatScene: the boat and its buoys on the water, a camera over them.
+	static void boatScene()
+	{
+		GameObject camera = obj("Main Camera", new Vector3(0, 6, -10), tag: "MainCamera");
+		camera.AddComponent<Camera>();
+		camera.transform.LookAt(Vector3.zero);
+		boat(Vector3.zero);
 	}
 
 	// The truck: hidden by its own script until the vehicle manager swaps it in. A wheel collider at each corner

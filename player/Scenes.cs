@@ -39,6 +39,8 @@ public static partial class Scenes
 			scene(LevelHandler.getLevelSceneName(level), () => levelScene(level));
 		}
 		scene("PrototypeScene", prototype);
+		scene("CarScene", carScene);
+		scene("BoatScene", boatScene);
 	}
 
 	static string projectRoot()

@@ -111,7 +111,7 @@ public class Jobs
 			g.Steps("key Escape");
 			Sees("CHOOSE DIFFICULTY");
 			g.Steps("key Return");
-			Sees("Hop Over", "00\"15'00");
+			Sees("Hop Over");
 		}
 	}
 
@@ -421,6 +421,7 @@ public class Jobs
 		{
 			g.Run("load PrototypeScene; wait 5; key Space; wait 5");
 			Vector3 chopper = At("HeliProPrefab(Clone)");
+			Assert.Same(Obj("HeliProPrefab(Clone)"), Get<DynamicCameraMover>("Main Camera").m_targetVehicleGO);
 			g.Run("key S; wait 5");
 			Assert.Null(Obj("HeliProPrefab(Clone)"));
 			Vector3 start = At("Chassis");
@@ -455,11 +456,18 @@ public class Jobs
 	{
 		using (Game g = new Game())
 		{
-			g.Run("load PrototypeScene; wait 5; hold UpArrow; wait 60");
-			Assert.True(At("Car").z > -9);
+			g.Run("load CarScene; wait 5; hold UpArrow; wait 60");
+			GameObject car = Obj("Car");
+			Assert.True(At("Car").z > 1);
 			Assert.True(Get<ParticleSystem>("SmokeRL").enableEmission);
-			g.Run("hold LeftArrow; wait 30; release LeftArrow; release UpArrow; hold DownArrow; wait 120");
+			g.Run("hold LeftArrow; wait 30; release LeftArrow; release UpArrow; hold DownArrow; wait 120; release DownArrow");
 			Assert.True(Turned("Car"));
+			Assert.True(Get<Rigidbody>("Car").velocity.magnitude < 0.1f);
+			// R reverses, without restarting the scene; Space, the handbrake, stops it.
+			g.Run("hold R; wait 60");
+			Assert.Same(car, Obj("Car"));
+			Assert.True(Vector3.Dot(Get<Rigidbody>("Car").velocity, car.transform.forward) < -1);
+			g.Run("release R; hold Space; wait 120");
 			Assert.True(Get<Rigidbody>("Car").velocity.magnitude < 0.1f);
 		}
 	}
@@ -469,7 +477,7 @@ public class Jobs
 	{
 		using (Game g = new Game())
 		{
-			g.Run("load PrototypeScene; wait 5");
+			g.Run("load BoatScene; wait 5");
 			Vector3 boat = At("Boat");
 			List<float> bob = new List<float>();
 			g.Run("hold UpArrow; hold LeftArrow");
@@ -482,7 +490,9 @@ public class Jobs
 			Assert.True(Turned("Boat"));
 			Assert.True(Mathf.Abs(At("Boat").y - boat.y) < 0.5f);
 			Assert.True(bob.Max() - bob.Min() > 0.01f);
-			Assert.True((At("Buoy") - new Vector3(7, 0, -12)).magnitude < 0.5f);
+			Assert.True((At("Buoy") - new Vector3(-3, 0, 3)).magnitude < 0.5f);
+			g.Run("release UpArrow; release LeftArrow; hold S; wait 120");
+			Assert.True(Vector3.Dot(Get<Rigidbody>("Boat").velocity, Get<Transform>("Boat").forward) < 0);
 		}
 	}
 
@@ -531,6 +541,17 @@ public class Jobs
 			Assert.All(turn, p => Assert.NotEqual(p.Value, Get<Transform>(p.Key).rotation));
 			Assert.Equal(At("BobbingPlatform"), At("Follower"));
 			Assert.Equal(At("CirclingPlatform"), At("Twin"));
+			// The expander goes out and back again and again; the rocker swings both ways.
+			List<float> reach = new List<float>();
+			List<float> tilt = new List<float>();
+			for (int i = 0; i < 30; i++)
+			{
+				g.Run("wait 10");
+				reach.Add((At("Expander") - At("ExpanderHub")).magnitude);
+				tilt.Add(Get<Transform>("Rocker").forward.y);
+			}
+			Assert.True(Enumerable.Range(1, 29).Count(i => reach[i - 1] < 3 && reach[i] >= 3) > 1);
+			Assert.True(tilt.Min() < -0.2f && tilt.Max() > 0.2f);
 			Assert.False(Playing("StandaloneButton"));
 			g.Run("click 640 100");
 			Assert.True(Playing("StandaloneButton"));

@@ -59,10 +59,19 @@ namespace UnityEngine
 		}
 	}
 
+	// How a curve goes on past its last key: held (Default), repeated (Loop), or back and forth (PingPong).
+	public enum WrapMode
+	{
+		Default = 0,
+		Loop = 2,
+		PingPong = 4
+	}
+
 	public class AnimationCurve
 	{
 		float[] m_times;
 		float[] m_values;
+		public WrapMode postWrapMode;
 
 		public AnimationCurve(float[] times, float[] values)
 		{
@@ -76,9 +85,16 @@ namespace UnityEngine
 			return new AnimationCurve(new float[] { timeStart, timeEnd }, new float[] { valueStart, valueEnd });
 		}
 
-		// Linear between keys, held at the ends.
+		// Linear between keys, held at the start; past the end as postWrapMode says.
 		public float Evaluate(float time)
 		{
+			float start = m_times[0];
+			float length = m_times[m_times.Length - 1] - start;
+			if (time > start + length && length > 0 && postWrapMode != WrapMode.Default)
+			{
+				float t = (time - start) % (postWrapMode == WrapMode.Loop ? length : 2 * length);
+				time = start + (t > length ? 2 * length - t : t);
+			}
 			if (time <= m_times[0])
 			{
 				return m_values[0];

@@ -73,6 +73,12 @@ public class HeliController : MonoBehaviour
 		VehicleManagerScript.m_chopperController = this;
 		VehicleManagerScript.m_chopperGO = gameObject;
 
+		//Where the scene has the follow camera, it starts on this chopper
+		if (DynamicCameraMover.m_instance)
+		{
+			DynamicCameraMover.m_instance.setTarget(gameObject);
+		}
+
 		m_superHeliController = GameObject.Find("SuperHeliController").GetComponent("SuperHeliControllerScript") as SuperHeliControllerScript;
 		m_gameMonitorScript = GameObject.Find("GameMonitor").GetComponent("GameMonitorScript") as GameMonitorScript;
 		m_flowGO = GameObject.Find("FlowGO").GetComponent("FlowGO") as FlowGO;

@@ -461,14 +461,6 @@ public class LevelSelectMenu : BaseMenu
                             textWidthPixels,
                             textHeightPixels),LevelHandler.getLevelName(m_level));
 
-        float levelTime = SuperCore.instance().getLevelTime(m_level);
-        GUI.color = new Color( 1,1,1,m_baseAlpha*0.6f );
-        labelStyle.font = m_smallText;
-        GUI.Label(new Rect( ScreenHandler.getScreenWidth()*0.5f - textWidthPixels*0.5f,
-                            ScreenHandler.getScreenHeight()*0.30f - textHeightPixels*0.5f,
-                            textWidthPixels,
-                            textHeightPixels),"BEST: " + (levelTime > 0 ? dalberenUtility.timeToString(levelTime) : "NOT SET"));
-
         labelStyle.font = m_smallText;
         //========================================
         //  LOADING LEVEL SHOT
