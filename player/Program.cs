@@ -54,7 +54,7 @@ public static class Player
 				return "";
 			case "click":
 				// GUI coordinates (origin top left) to Unity's mouse (origin bottom left).
-				Input.SetMouse(new Vector3(float.Parse(w[1]), Screen.height - float.Parse(w[2]), 0));
+				Input.SetMouse(new Vector3(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture), Screen.height - float.Parse(w[2], System.Globalization.CultureInfo.InvariantCulture), 0));
 				Input.SetMouseButton(0, true);
 				Host.Frame();
 				Input.SetMouseButton(0, false);

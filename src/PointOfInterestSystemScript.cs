@@ -64,6 +64,12 @@ public class PointOfInterestSystemScript : MonoBehaviour
 		// update previous
 		m_previousNumberOfPointsOfInterest = currentPointsCount;
 
+		// nothing to follow
+		if(currentPointsCount == 0)
+		{
+			return;
+		}
+
 		// calculate multi-point position
 		Vector3 multiPointPosition = new Vector3(0, 0, 0);
 		if(currentPointsCount > 0)

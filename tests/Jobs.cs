@@ -69,8 +69,13 @@ public class Jobs
 	{
 		using (Game g = new Game("saveversion 3", "E01time 15", "E01star 1"))
 		{
-			g.Title().Steps("key Return");
+			// With no world chosen yet, the menu shows Easy and chooses it.
+			g.Title();
+			SuperCore.instance().setChosenWorld(-1);
+			g.Steps("key Return");
 			Sees("CHOOSE DIFFICULTY", "Easy", "No Time Set", "1 of 16 Levels Completed");
+			Assert.Equal(0, SuperCore.instance().getChosenWorld());
+			NoErrors();
 			g.Steps("key RightArrow");
 			Sees("Normal", "0 of 16 Levels Completed");
 			g.Steps("key Return");
@@ -160,6 +165,11 @@ public class Jobs
 			g.Run("click 700 144; wait 30");
 			Assert.False(Playing("TitleMusic"));
 			Assert.Equal("0", g.Pref("music"));
+			// Back leaves after the buttons' exit, with the music on button gone.
+			g.Run("key Escape; wait 1");
+			Sees("OPTIONS");
+			g.Steps("wait 1");
+			Sees("GAME PROGRESS");
 			g.Restart();
 			g.Options();
 			Assert.False(Playing("TitleMusic"));
@@ -282,9 +292,10 @@ public class Jobs
 			Assert.Equal(0, Time.timeScale);
 			Assert.True(Drew("g_resumeUnpressedTexture"));
 			float stopped = Monitor.getLevelTime();
-			g.Run("wait 30");
+			g.Run("hold Space; wait 30");
 			Assert.Equal(stopped, Monitor.getLevelTime());
-			g.Steps("key P");
+			Assert.Equal(0, Get<SuperHeliControllerScript>("SuperHeliController").getPower());
+			g.Run("release Space").Steps("key P");
 			Assert.Equal(1, Time.timeScale);
 			GameMonitorScript before = Monitor;
 			g.Steps("key R");
@@ -432,9 +443,14 @@ public class Jobs
 			g.Run("hold DownArrow; wait 10");
 			Assert.NotNull(Obj("BrakelightL"));
 			Assert.True(Follows("Chassis"));
+			// The camera widens with speed, and goes on with nothing to follow.
+			Assert.True(Get<Camera>("Main Camera").fieldOfView > 60);
 			g.Run("release DownArrow; key S; wait 10");
 			Assert.Null(Obj("Chassis"));
 			Assert.True(Follows("HeliProPrefab(Clone)"));
+			PointOfInterestSystemScript.m_instance.deregisterPointOfInterest(Obj("HeliProPrefab(Clone)"));
+			g.Run("wait 2");
+			NoErrors();
 		}
 	}
 
@@ -493,6 +509,11 @@ public class Jobs
 			Assert.True((At("Buoy") - new Vector3(-3, 0, 3)).magnitude < 0.5f);
 			g.Run("release UpArrow; release LeftArrow; hold S; wait 120");
 			Assert.True(Vector3.Dot(Get<Rigidbody>("Boat").velocity, Get<Transform>("Boat").forward) < 0);
+			// With its controls off, the boat slows although S is held.
+			float reversing = Vector3.Dot(Get<Rigidbody>("Boat").velocity, Get<Transform>("Boat").forward);
+			Get<BoatScript>("Boat").deactivateControls();
+			g.Run("wait 120");
+			Assert.True(Vector3.Dot(Get<Rigidbody>("Boat").velocity, Get<Transform>("Boat").forward) > reversing / 2);
 		}
 	}
 

@@ -130,6 +130,7 @@ public class DifficultySelectMenu : BaseMenu
 		if(m_world == -1)
 		{
 			m_world = 0;
+			m_superCore.setChosenWorld(m_world);
 		}
 		
 		foreach(dalberenButton b in m_buttons)
@@ -208,14 +209,14 @@ public class DifficultySelectMenu : BaseMenu
 				
 				if(select == true)
 				{
-					result = MainMenuSystem.Instance.getLevelSelectMenu();
+					m_returnMenu = MainMenuSystem.Instance.getLevelSelectMenu();
 					
 					transition = true;
 					forceLoop = true;
 				}
 				else if(back == true)
 				{
-					result = MainMenuSystem.Instance.getMainMenu();
+					m_returnMenu = MainMenuSystem.Instance.getMainMenu();
 					
 					transition = true;
 					forceLoop = true;
@@ -288,14 +289,14 @@ public class DifficultySelectMenu : BaseMenu
 						 	if(button == m_selectButton)
 							{
 								transition = true;
-								result = MainMenuSystem.Instance.getLevelSelectMenu();
+								m_returnMenu = MainMenuSystem.Instance.getLevelSelectMenu();
 							}
 							
 							
 							if(button == m_backButton)
 							{
 								transition = true;
-								result = MainMenuSystem.Instance.getMainMenu();
+								m_returnMenu = MainMenuSystem.Instance.getMainMenu();
 							}
 							
 							

@@ -145,6 +145,7 @@ public class DynamicCameraMover : MonoBehaviour
 			m_dofControllerGO.transform.position = GlobalUtilityScript.MoveTowardsValue(pointOfInterest.transform.position, m_dofControllerGO.transform.position, Time.deltaTime, m_dofInertia);
 		}	
 		
+		this.camera.fieldOfView = m_currentFOV;
 		if(m_subCamera != null)
 		{
 			m_subCamera.fieldOfView = this.camera.fieldOfView;

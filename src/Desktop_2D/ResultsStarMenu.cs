@@ -209,7 +209,7 @@ public class ResultsStarMenu : BaseMenu
 
                 if (dPressed || rightPressed)
                 {
-                    returnMenu = ResultsMenuSystem.Instance.getResultsMenu();
+                    m_returnMenu = ResultsMenuSystem.Instance.getResultsMenu();
                     change = true;
                     bypass = true;
                 }
@@ -225,7 +225,7 @@ public class ResultsStarMenu : BaseMenu
                         {
                             if(button == m_coolButton)
                             {
-                                returnMenu = ResultsMenuSystem.Instance.getResultsMenu();
+                                m_returnMenu = ResultsMenuSystem.Instance.getResultsMenu();
                             }
                             change = true;
                             break;

@@ -34,11 +34,11 @@ public class RockInPlay : MonoBehaviour {
                 {
                     if (m_aroundUp)
                     {
-                        transform.Rotate(transform.up * Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.up * Time.deltaTime * speed, Space.Self);
                     }
                     else if (m_aroundForward)
                     {
-                        transform.Rotate(transform.forward * Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.forward * Time.deltaTime * speed, Space.Self);
                     }
                     else if (m_aroundRight)
                     {
@@ -53,15 +53,15 @@ public class RockInPlay : MonoBehaviour {
                 {
                     if (m_aroundUp)
                     {
-                        transform.Rotate(Vector3.up, Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.up, Time.deltaTime * speed, Space.World);
                     }
                     else if (m_aroundForward)
                     {
-                        transform.Rotate(Vector3.forward, Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.forward, Time.deltaTime * speed, Space.World);
                     }
                     else if (m_aroundRight)
                     {
-                        transform.Rotate(Vector3.right, Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.right, Time.deltaTime * speed, Space.World);
                     }
                 }
                 

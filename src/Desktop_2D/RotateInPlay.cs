@@ -21,30 +21,30 @@ public class RotateInPlay : MonoBehaviour {
         {
             if (m_aroundUp)
             {
-                transform.Rotate(transform.up * m_offset, Space.Self);
+                transform.Rotate(Vector3.up * m_offset, Space.Self);
             }
             else if (m_aroundForward)
             {
-                transform.Rotate(transform.forward * m_offset, Space.Self);
+                transform.Rotate(Vector3.forward * m_offset, Space.Self);
             }
             else if (m_aroundRight)
             {
-                transform.Rotate(transform.right * m_offset, Space.Self);
+                transform.Rotate(Vector3.right * m_offset, Space.Self);
             }
         }
         else
         {
             if (m_aroundUp)
             {
-                transform.Rotate(Vector3.up, m_offset, Space.Self);
+                transform.Rotate(Vector3.up, m_offset, Space.World);
             }
             else if (m_aroundForward)
             {
-                transform.Rotate(Vector3.forward, m_offset, Space.Self);
+                transform.Rotate(Vector3.forward, m_offset, Space.World);
             }
             else if (m_aroundRight)
             {
-                transform.Rotate(Vector3.right, m_offset, Space.Self);
+                transform.Rotate(Vector3.right, m_offset, Space.World);
             }
         }
     }
@@ -61,30 +61,30 @@ public class RotateInPlay : MonoBehaviour {
                 {
                     if (m_aroundUp)
                     {
-                        transform.Rotate(transform.up * Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.up * Time.deltaTime * speed, Space.Self);
                     }
                     else if (m_aroundForward)
                     {
-                        transform.Rotate(transform.forward * Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.forward * Time.deltaTime * speed, Space.Self);
                     }
                     else if (m_aroundRight)
                     {
-                        transform.Rotate(transform.right * Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.right * Time.deltaTime * speed, Space.Self);
                     }
                 }
                 else
                 {
                     if (m_aroundUp)
                     {
-                        transform.Rotate(Vector3.up, Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.up, Time.deltaTime * speed, Space.World);
                     }
                     else if (m_aroundForward)
                     {
-                        transform.Rotate(Vector3.forward, Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.forward, Time.deltaTime * speed, Space.World);
                     }
                     else if (m_aroundRight)
                     {
-                        transform.Rotate(Vector3.right, Time.deltaTime * speed, Space.Self);
+                        transform.Rotate(Vector3.right, Time.deltaTime * speed, Space.World);
                     }
                 }
             }

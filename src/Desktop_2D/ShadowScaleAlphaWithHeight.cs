@@ -30,7 +30,7 @@ public class ShadowScaleAlphaWithHeight : MonoBehaviour {
 
         float yRatio = (yRange - yAdjust) / yRange;
 
-        yRatio = Mathf.Min(yRatio, 1.0f);
+        yRatio = Mathf.Clamp01(yRatio);
 
         float yOpposite = 1.0f - yRatio;
 

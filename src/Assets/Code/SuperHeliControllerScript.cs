@@ -113,6 +113,7 @@ public class SuperHeliControllerScript : MonoBehaviour
 
 		m_lastRealTime = realTime;
 
+		if(m_active)
 		{
 			m_Y = Input.GetAxis("Up-Down");
 			m_X = Input.GetAxis("Left-Right");

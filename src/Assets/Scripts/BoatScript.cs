@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class BoatScript : MonoBehaviour {
     public BoatControllerScript m_boatControllerScript = null;
-    protected bool m_controlsAreActive;
+    protected bool m_controlsAreActive = true;
     protected Vector3 m_previousPosition = Vector3.zero;
     public float m_waterLevel;
     public float m_sinkDepth;
@@ -43,8 +43,10 @@ public class BoatScript : MonoBehaviour {
         float y = 0;
         float direction = 0;
 
-        x = m_boatControllerScript.getX();
-        y = m_boatControllerScript.getY();
+        if ( m_controlsAreActive ) {
+            x = m_boatControllerScript.getX();
+            y = m_boatControllerScript.getY();
+        }
         // take it from input
 
         if ( y > 0 ) {

@@ -19,12 +19,14 @@ public class HelipadScript : MonoBehaviour
 					Debug.Log ("Chopper hit pad.");
 					VehicleManagerScript.m_instance.requestTruck(m_truckSpawnGO.transform.position);
 					m_active = false;
+					break;
 				}
 				if (go.tag == "Truck")
 				{
 					Debug.Log ("Truck hit pad.");
 					VehicleManagerScript.m_instance.requestChopper(m_chopperSpawnGO.transform.position);
 					m_active = false;
+					break;
 				}
 			}
 		}

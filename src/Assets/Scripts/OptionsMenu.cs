@@ -247,7 +247,7 @@ public class OptionsMenu : BaseMenu
 			// If back is selected we exit.
 			if( menuButtonPressed )
 			{
-				returnMenu = MainMenuSystem.Instance.getMainMenu();
+				m_returnMenu = MainMenuSystem.Instance.getMainMenu();
 				exitMenu = true;
 				buttonPressed = true;
 			}
@@ -265,7 +265,7 @@ public class OptionsMenu : BaseMenu
 							if( button == m_backButton )
 							{
 								exitMenu = true;
-								returnMenu = MainMenuSystem.Instance.getMainMenu();
+								m_returnMenu = MainMenuSystem.Instance.getMainMenu();
 							}
 							
 							if( button == m_musicOnButton )
@@ -294,13 +294,13 @@ public class OptionsMenu : BaseMenu
 							if( button == m_statsButton )
 							{
 								exitMenu = true;
-								returnMenu = MainMenuSystem.Instance.getStatsMenu();
+								m_returnMenu = MainMenuSystem.Instance.getStatsMenu();
 							}
 
 							if( button == m_resetButton )
 							{
 								exitMenu = true;
-								returnMenu = MainMenuSystem.Instance.getResetMenu();
+								m_returnMenu = MainMenuSystem.Instance.getResetMenu();
 							}
 
 							if( button == m_unlockChoppersButton )
@@ -336,8 +336,8 @@ public class OptionsMenu : BaseMenu
 					button.Update(timeDelta);
 			}
 
-			// All done.
-			if( m_buttons[0].isInactive() == true )
+			// All done (the back button: a music button may be killed).
+			if( m_backButton.isInactive() == true )
 			{
 				returnMenu = m_returnMenu;
 			}

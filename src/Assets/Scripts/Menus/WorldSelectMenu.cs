@@ -102,6 +102,7 @@ public class WorldSelectMenu : BaseMenu
 		if(m_world==-1)
 		{
 			m_world = 0;
+			m_superCore.setChosenWorld(m_world);
 		}
 
 		foreach (dalberenButton b in m_buttons) 
@@ -139,12 +140,12 @@ public class WorldSelectMenu : BaseMenu
 					if(b==m_selectButton)
 					{
 						selectedOption = true;
-						nextMenu = MainMenuSystem.Instance.getLevelSelectMenu();
+						m_returnMenu = MainMenuSystem.Instance.getLevelSelectMenu();
 					}
 					if(b==m_backButton)
 					{
 						selectedOption = true;
-						nextMenu = MainMenuSystem.Instance.getMainMenu();
+						m_returnMenu = MainMenuSystem.Instance.getMainMenu();
 					}
 					break;
 				}

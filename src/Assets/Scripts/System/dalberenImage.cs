@@ -118,8 +118,8 @@ public class dalberenImage
 		if (!(isInactive()))
 		{
 			GUI.color = new Color(1,1,1,m_alpha*m_alpha);
-			int drawX = m_positionX - (int)(m_texture.width)/2;
-			int drawY = m_positionY -(int)(m_texture.height)/2;
+			int drawX = m_positionX - m_width/2;
+			int drawY = m_positionY - m_height/2;
 			GUI.DrawTexture (new Rect(drawX,drawY,m_width,m_height),m_texture,ScaleMode.ScaleToFit,true,0.0f);
 		}
 	}

@@ -64,13 +64,13 @@ public class dalberenUtility
 		int totalHundredths = (int) (time1*1000);
 		int hundredths = (totalHundredths % 1000)/10;
 		int seconds = (totalHundredths / 1000) % 60;
-		int minutes = (totalHundredths / (1000 * 60)) % 100;
+		int minutes = (totalHundredths / (1000 * 60));
 		minutes = Mathf.Clamp(minutes,0,99);
 		
 		int totalHundredths2 = (int) (time2*1000);
 		int hundredths2 = (totalHundredths2 % 1000)/10;
 		int seconds2 = (totalHundredths2 / 1000) % 60;
-		int minutes2 = (totalHundredths2 / (1000 * 60)) % 100;
+		int minutes2 = (totalHundredths2 / (1000 * 60));
 		minutes2 = Mathf.Clamp(minutes2,0,99);
 
 		int val1 = hundredths + seconds * 100 + minutes * 60 * 100;
@@ -83,7 +83,7 @@ public class dalberenUtility
 		int totalHundredths = (int) (time1*1000);
 		int hundredths = (totalHundredths % 1000)/10;
 		int seconds = (totalHundredths / 1000) % 60;
-		int minutes = (totalHundredths / (1000 * 60)) % 100;
+		int minutes = (totalHundredths / (1000 * 60));
 		minutes = Mathf.Clamp(minutes,0,99);
 		
 		int val1 = hundredths + seconds * 100 + minutes * 60 * 100;

@@ -264,13 +264,13 @@ public class LevelSelectMenu : BaseMenu
 
                 if( forward )
                 {
-                    returnMenu = MainMenuSystem.Instance.getChopperSelectMenu();
+                    m_returnMenu = MainMenuSystem.Instance.getChopperSelectMenu();
                     beginExit = true;
                     done = true;
                 }
                 else if( back )
                 {
-                    returnMenu = MainMenuSystem.Instance.getDifficultySelectMenu();
+                    m_returnMenu = MainMenuSystem.Instance.getDifficultySelectMenu();
                     beginExit = true;
                     done = true;
                 }
@@ -345,14 +345,14 @@ public class LevelSelectMenu : BaseMenu
 
                         if( button == m_playButton )
                         {
-                            returnMenu = MainMenuSystem.Instance.getChopperSelectMenu();
+                            m_returnMenu = MainMenuSystem.Instance.getChopperSelectMenu();
                             beginExit = true;
                         }
 
                         if( button == m_backButton )
                         {
                             beginExit = true;
-                            returnMenu = MainMenuSystem.Instance.getDifficultySelectMenu();
+                            m_returnMenu = MainMenuSystem.Instance.getDifficultySelectMenu();
                         }
 
                         break;

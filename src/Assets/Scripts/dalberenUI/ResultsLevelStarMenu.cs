@@ -200,11 +200,11 @@ public class ResultsLevelStarMenu : BaseMenu
 				{
 					if(SuperCore.instance().didLastEarnPerfectStar())
 					{
-						retMenu = ResultsMenuSystem.Instance.getResultsPerfectStarMenu();
+						m_returnMenu = ResultsMenuSystem.Instance.getResultsPerfectStarMenu();
 					}
 					else
 					{
-						retMenu = ResultsMenuSystem.Instance.getResultsMenu();
+						m_returnMenu = ResultsMenuSystem.Instance.getResultsMenu();
 					}
 					exitStatus = true;
 					quickMenuClick = true;
@@ -223,11 +223,11 @@ public class ResultsLevelStarMenu : BaseMenu
 							{
 								if(SuperCore.instance().didLastEarnPerfectStar())
 								{
-									retMenu = ResultsMenuSystem.Instance.getResultsPerfectStarMenu();
+									m_returnMenu = ResultsMenuSystem.Instance.getResultsPerfectStarMenu();
 								}
 								else
 								{
-									retMenu = ResultsMenuSystem.Instance.getResultsMenu();
+									m_returnMenu = ResultsMenuSystem.Instance.getResultsMenu();
 								}
 							}
 
