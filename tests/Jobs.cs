@@ -138,7 +138,7 @@ public class Jobs
 			g.Steps("key LeftArrow; key Return");
 			Assert.Equal("Level_E01", Scene);
 			Assert.True(SuperCore.instance().isPreviewMode());
-			Assert.Equal((int)ChopperHandler.ChopperType.RedSquirrel, SuperCore.instance().getChosenChopper());
+			Assert.Equal((int)ChopperHandler.ChopperType.Pro, SuperCore.instance().getChosenChopper());
 		}
 	}
 

@@ -121,7 +121,7 @@ public class Records
 				Assert.Equal(0, core.GetNumberOfLevelsCompleted());
 				Assert.False(core.isChopperUnlocked(ChopperHandler.ChopperType.UFO));
 				Assert.False(core.isGameComplete());
-				Assert.Equal((int)ChopperHandler.ChopperType.RedSquirrel, core.getChosenChopper());
+				Assert.Equal((int)ChopperHandler.ChopperType.Pro, core.getChosenChopper());
 				Assert.Equal(0, core.getChosenWorld());
 				Assert.Equal(0, core.getChosenLevel());
 				g.Restart();

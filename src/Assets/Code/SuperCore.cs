@@ -74,7 +74,7 @@ public class SuperCore
 	/// <summary>
 	/// Tracks the prefered chopper.
 	/// </summary>
-	private int m_chosenChopper = (int)ChopperHandler.ChopperType.RedSquirrel;
+	private int m_chosenChopper = (int)ChopperHandler.ChopperType.Pro;
 
 	/// <summary>
 	/// Used to denote if we're in preview mode (our level splash screens that preview the level).
@@ -176,7 +176,7 @@ public class SuperCore
 		//We dont actually want a level chosen only on fresh load!
 		m_chosenLevel = 0;
 		m_chosenWorld = 0;
-		m_chosenChopper = (int)ChopperHandler.ChopperType.RedSquirrel;
+		m_chosenChopper = (int)ChopperHandler.ChopperType.Pro;
 		
 		m_firstEntry = true;
 
@@ -206,15 +206,15 @@ public class SuperCore
 		m_gameCompletePresented = false;
 		m_hasGameCompleteBeenVisited = false;
 
-		m_unlockedChoppers = new bool[(int)ChopperHandler.ChopperType.TotalChopperCount];
-		m_unlockedChopperPresented = new bool[(int)ChopperHandler.ChopperType.TotalChopperCount];
+		m_unlockedChoppers = new bool[(int)ChopperHandler.ChopperType.NumberOfChopperTypes];
+		m_unlockedChopperPresented = new bool[(int)ChopperHandler.ChopperType.NumberOfChopperTypes];
 
 		//Space hawk ufo and quad are always unlocked
-		for( int i = 0; i < (int)ChopperHandler.ChopperType.TotalChopperCount; i++ )
+		for( int i = 0; i < (int)ChopperHandler.ChopperType.NumberOfChopperTypes; i++ )
 		{
-			if( i == (int)ChopperHandler.ChopperType.SpaceHeli
-			||	i == (int)ChopperHandler.ChopperType.RedSquirrel
-			||	i == (int)ChopperHandler.ChopperType.QuadBike )
+			if( i == (int)ChopperHandler.ChopperType.Beginner
+			||	i == (int)ChopperHandler.ChopperType.Pro
+			||	i == (int)ChopperHandler.ChopperType.DualRotor )
 			{
 				//Always unlocked.
 				m_unlockedChoppers[i] = true;
@@ -317,7 +317,7 @@ public class SuperCore
 		{
 			m_chosenWorld = PlayerPrefs.GetInt ( "world", -1 );
 			m_chosenLevel = PlayerPrefs.GetInt ( "level", -1 );
-			m_chosenChopper = PlayerPrefs.GetInt ( "chopper", (int)ChopperHandler.ChopperType.RedSquirrel );
+			m_chosenChopper = PlayerPrefs.GetInt ( "chopper", (int)ChopperHandler.ChopperType.Pro );
 			m_musicOn = ( PlayerPrefs.GetInt ( "music", 1 ) > 0 ? true : false );
 			
 			m_unlockedChoppers[(int)ChopperHandler.ChopperType.UFO] = ( PlayerPrefs.GetInt ( "CU_UFO", 0 ) > 0 );
@@ -605,7 +605,7 @@ public class SuperCore
 			}
 		}
 
-		if( collisions == false && m_chosenChopper == (int)ChopperHandler.ChopperType.RedSquirrel )
+		if( collisions == false && m_chosenChopper == (int)ChopperHandler.ChopperType.Pro )
 		{
 			if( m_chosenLevel == 15 )
 			{
@@ -1122,7 +1122,7 @@ public class SuperCore
 	{
 		int result = 0;
 		
-		for( int i = 0; i < (int)ChopperHandler.ChopperType.TotalChopperCount; i++ )
+		for( int i = 0; i < (int)ChopperHandler.ChopperType.NumberOfChopperTypes; i++ )
 		{
 			if( m_unlockedChoppers[i] && ( m_unlockedChopperPresented[i] == false ) )
 			{
