@@ -69,19 +69,19 @@ public class PausePreviewMenu : BaseMenu
 
 		float scale = ScreenHandler.getScale();
 
-		// size of button
-		int sizeX = (int)(64 * scale);
-		int sizeY = (int)(16 * scale);
-		int shadow = (int) (8 * scale);
-		float holdTime = 0.3f;
+		// button margin and drop shadow
+		int margin = (int)(64 * scale);
+		int shadowSize = (int)(16 * scale);
+		int shadowOffset = (int) (8 * scale);
+		float shadowAlpha = 0.3f;
 
-		float posY = (float)ResultsMenuSystem.Instance.g_nextLVLUnpressedTexture.height;
-		posY *= m_scale;
+		float buttonHeight = (float)ResultsMenuSystem.Instance.g_nextLVLUnpressedTexture.height;
+		buttonHeight *= m_scale;
 
 		// play button
 		if(SuperCore.instance().isPlayableLevel())
 		{
-			m_playButton = new dalberenButton(PauseMenuSystem.Instance.g_playUnpressedTexture, m_dropShadow512x128, (Screen.width * 3) / 4, (int)(ScreenHandler.getScreenHeight() - posY * 0.5f - sizeX), sizeY, holdTime, shadow);
+			m_playButton = new dalberenButton(PauseMenuSystem.Instance.g_playUnpressedTexture, m_dropShadow512x128, (Screen.width * 3) / 4, (int)(ScreenHandler.getScreenHeight() - buttonHeight * 0.5f - margin), shadowSize, shadowAlpha, shadowOffset);
 			m_buttons.Add(m_playButton);
 			m_playButton.m_scale = m_scale;
 			m_playButton.m_hitScaleX = 1.1f;
@@ -93,7 +93,7 @@ public class PausePreviewMenu : BaseMenu
 		}
 
 		// exit button
-		m_exitButton = new dalberenButton(PauseMenuSystem.Instance.g_exitUnpressedTexture, m_dropShadow512x128, (Screen.width * 1) / 4, (int)(ScreenHandler.getScreenHeight() - posY * 0.5f - sizeX), sizeY, holdTime, shadow);
+		m_exitButton = new dalberenButton(PauseMenuSystem.Instance.g_exitUnpressedTexture, m_dropShadow512x128, (Screen.width * 1) / 4, (int)(ScreenHandler.getScreenHeight() - buttonHeight * 0.5f - margin), shadowSize, shadowAlpha, shadowOffset);
 		m_buttons.Add(m_exitButton);
 		m_exitButton.m_scale = m_scale;
 		m_exitButton.m_hitScaleX = 1.1f;

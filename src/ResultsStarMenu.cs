@@ -71,10 +71,10 @@ public class ResultsStarMenu : BaseMenu
         m_buttons = new List <dalberenButton>();
 
         // button positions are based on offset from center!
-        int topPixels = (int)(64.0f * m_scale);
-        int bottomPixels = (int)(16.0f * m_scale);
-        int spacingPixels = (int)(8.0f * m_scale);
-        float posTweak = 0.3f;
+        int bottomMargin = (int)(64.0f * m_scale);
+        int shadowSize = (int)(16.0f * m_scale);
+        int shadowOffset = (int)(8.0f * m_scale);
+        float shadowAlpha = 0.3f;
 
         // cool button
         float nextLVLHeight = ResultsMenuSystem.Instance.g_nextLVLUnpressedTexture.height;
@@ -82,8 +82,8 @@ public class ResultsStarMenu : BaseMenu
         m_coolButton = new dalberenButton
             (
             ResultsMenuSystem.Instance.g_coolUnpressedTexture, m_dropShadow512x128,
-            (ScreenHandler.getScreenWidth()*3)/4, (int)(ScreenHandler.getScreenHeight()-(nextLVLHeight * 0.5f) - ((float)topPixels * 1.0f)),
-            bottomPixels, posTweak, spacingPixels
+            (ScreenHandler.getScreenWidth()*3)/4, (int)(ScreenHandler.getScreenHeight()-(nextLVLHeight * 0.5f) - ((float)bottomMargin * 1.0f)),
+            shadowSize, shadowAlpha, shadowOffset
             );
 
         m_buttons.Add(m_coolButton);

@@ -53,14 +53,14 @@ public class StatsMenu : BaseMenu
         float scale = ScreenHandler.getScale();
 
         int verticalSpacing = (int)(64.0f * scale);
-		int upDownMovement = (int)(16.0f * scale);
-		int radius = (int)(8.0f * scale);
-		float period = 0.3f;
+		int shadowSize = (int)(16.0f * scale);
+		int shadowOffset = (int)(8.0f * scale);
+		float shadowAlpha = 0.3f;
 
 		m_scaledButtonHeight = (int)((float)m_unpressedBackTexture.height * scale);
 
         // create back button
-		m_backButton = new dalberenButton(m_unpressedBackTexture, m_dropShadow512x128, ScreenHandler.getScreenWidth() / 2, ScreenHandler.getScreenHeight() - (m_scaledButtonHeight / 2 + verticalSpacing), upDownMovement, period, radius);
+		m_backButton = new dalberenButton(m_unpressedBackTexture, m_dropShadow512x128, ScreenHandler.getScreenWidth() / 2, ScreenHandler.getScreenHeight() - (m_scaledButtonHeight / 2 + verticalSpacing), shadowSize, shadowAlpha, shadowOffset);
 		m_buttons.Add(m_backButton);
         m_backButton.m_scale = scale;
 		m_backButton.m_hitScaleX = 1.1f;

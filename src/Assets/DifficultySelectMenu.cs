@@ -84,21 +84,21 @@ public class DifficultySelectMenu : BaseMenu
 		float scale = ScreenHandler.getScale();
 		
 		int textPadding = (int)(64.0f * scale);
-		int padding = (int)(16.0f*scale);
+		int shadowSize = (int)(16.0f*scale);
 		int shadowOffset = (int)(8.0f*scale);
 		
 		float shadowAlpha = 0.3f;
 		
 		int imageHeight = (int)(m_unpressedNextTexture.height*scale);
 		
-		m_previousWorldButton = new dalberenButton(m_unpressedPreviousTexture, m_dropShadow256x128, (int)(ScreenHandler.getScreenWidth()*0.15f), (int)(ScreenHandler.getScreenHeight() * m_difficultyButtonHeight), padding, shadowAlpha, shadowOffset);
+		m_previousWorldButton = new dalberenButton(m_unpressedPreviousTexture, m_dropShadow256x128, (int)(ScreenHandler.getScreenWidth()*0.15f), (int)(ScreenHandler.getScreenHeight() * m_difficultyButtonHeight), shadowSize, shadowAlpha, shadowOffset);
 		m_buttons.Add(m_previousWorldButton);
 		m_previousWorldButton.m_scale = scale;
 		m_previousWorldButton.m_multiPress = true;
 		m_previousWorldButton.m_hitScaleX = 1.1f;
 		m_previousWorldButton.m_hitScaleY = 2.0f;
 		
-		m_nextWorldButton = new dalberenButton(m_unpressedNextTexture, m_dropShadow256x128, (int)(ScreenHandler.getScreenWidth() * 0.85f), (int)(ScreenHandler.getScreenHeight() * m_difficultyButtonHeight), padding, shadowAlpha, shadowOffset);
+		m_nextWorldButton = new dalberenButton(m_unpressedNextTexture, m_dropShadow256x128, (int)(ScreenHandler.getScreenWidth() * 0.85f), (int)(ScreenHandler.getScreenHeight() * m_difficultyButtonHeight), shadowSize, shadowAlpha, shadowOffset);
 		m_buttons.Add(m_nextWorldButton);
 		m_nextWorldButton.m_scale = scale;
 		m_nextWorldButton.m_multiPress = true;
@@ -106,14 +106,14 @@ public class DifficultySelectMenu : BaseMenu
 		m_nextWorldButton.m_hitScaleY = 2.0f;
 		
 		m_selectButton = new dalberenButton(m_unpressedSelectTexture, m_dropShadow512x128, ((ScreenHandler.getScreenWidth()*3)/4), Screen.height - (imageHeight/2+textPadding),
-		padding, shadowAlpha, shadowOffset);
+		shadowSize, shadowAlpha, shadowOffset);
 		m_buttons.Add(m_selectButton);
 		m_selectButton.m_scale = scale;
 		m_selectButton.m_hitScaleX = 1.1f;
 		m_selectButton.m_hitScaleY = 2.0f;
 		
 		m_backButton = new dalberenButton(m_unpressedBackTexture, m_dropShadow512x128, ((ScreenHandler.getScreenWidth()*1)/4), Screen.height - (imageHeight/2+textPadding),
-		padding, shadowAlpha, shadowOffset);
+		shadowSize, shadowAlpha, shadowOffset);
 		m_buttons.Add(m_backButton);
 		m_backButton.m_scale = scale;
 		m_backButton.m_hitScaleX = 1.1f;

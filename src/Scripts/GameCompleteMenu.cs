@@ -49,19 +49,19 @@ public class GameCompleteMenu : BaseMenu
 		m_buttons     = new List<dalberenButton>();
 		
 		float scale				= ScreenHandler.getScale();
-		int horizSeparation		= (int)(64 * scale);
-		int buttonSeparation	= (int)(16 * scale);
-		int shadowSeparation	= (int)(8 * scale);
-		float slidePoint		= 0.3f;
+		int margin		= (int)(64 * scale);
+		int shadowSize	= (int)(16 * scale);
+		int shadowOffset	= (int)(8 * scale);
+		float shadowAlpha		= 0.3f;
 		m_scaledButtonHeight	= (int)(m_unpressedBackTexture.height * scale);
 
 		m_backButton = new dalberenButton(m_unpressedBackTexture,
 			m_dropShadow512x128,
 			ScreenHandler.getScreenWidth() * 1/4,
-			ScreenHandler.getScreenHeight() - (m_scaledButtonHeight / 2 + horizSeparation),
-			buttonSeparation,
-			slidePoint,
-			shadowSeparation
+			ScreenHandler.getScreenHeight() - (m_scaledButtonHeight / 2 + margin),
+			shadowSize,
+			shadowAlpha,
+			shadowOffset
 			);
 		
 		m_buttons.Add(m_backButton);

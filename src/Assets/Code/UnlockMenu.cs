@@ -69,10 +69,10 @@ public class UnlockMenu : BaseMenu
         float scale = ScreenHandler.getScale();
 
         int buttonMargin = (int)(64 * scale);
-        int buttonBorder = (int)(16 * scale);
-        int buttonDropShadow = (int)(8 * scale);
+        int shadowSize = (int)(16 * scale);
+        int shadowOffset = (int)(8 * scale);
 
-        float buttonAlpha = 0.3f;
+        float shadowAlpha = 0.3f;
 
         m_scaledButtonHeight = (int)(m_unpressedBackTexture.height*scale);
 
@@ -82,9 +82,9 @@ public class UnlockMenu : BaseMenu
             m_dropShadow512x128,
             ScreenHandler.getScreenWidth() * 3 / 4,
             ScreenHandler.getScreenHeight() - ((m_scaledButtonHeight / 2) + (buttonMargin)),
-            buttonBorder,
-            buttonAlpha,
-            buttonDropShadow
+            shadowSize,
+            shadowAlpha,
+            shadowOffset
             );
 
         m_buttons.Add(m_backButton);

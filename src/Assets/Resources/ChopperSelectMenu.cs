@@ -95,33 +95,33 @@ public class ChopperSelectMenu : BaseMenu
 		float screenScale = ScreenHandler.getScale();
 
 		int horizontalButtonOffsetY = (int)(64.0f * screenScale);		
-		int horizontalButtonOffsetX = (int)(16.0f * screenScale);		
-		int horizontalButtonDropShadowOffset = (int)(8.0f * screenScale);	
+		int shadowSize = (int)(16.0f * screenScale);		
+		int shadowOffset = (int)(8.0f * screenScale);	
 	
-		float hitBoundry = 0.3f;
+		float shadowAlpha = 0.3f;
 
 		// Calculate button placement
 		float height = MainMenuSystem.Instance.g_unpressedPlayTexture.height;
 		height*=m_scale;
-		int verticalButtonOffsetY = (int)(m_unpressedNextTexture.height*screenScale);
+		int imageHeight = (int)(m_unpressedNextTexture.height*screenScale);
 		
-		m_previousChopperButton = new dalberenButton(m_unpressedPreviousTexture, m_dropShadow256x128, (Screen.width*15)/100, (Screen.height*25)/100, horizontalButtonOffsetX, hitBoundry, horizontalButtonDropShadowOffset );
+		m_previousChopperButton = new dalberenButton(m_unpressedPreviousTexture, m_dropShadow256x128, (Screen.width*15)/100, (Screen.height*25)/100, shadowSize, shadowAlpha, shadowOffset );
 		m_buttons.Add( m_previousChopperButton );
 		m_previousChopperButton.m_hitScaleX = 1.1f;
 		m_previousChopperButton.m_hitScaleY = 2.0f;
 		
-		m_nextChopperButton = new dalberenButton(m_unpressedNextTexture, m_dropShadow256x128, (Screen.width*85)/100,  (Screen.height*25)/100, horizontalButtonOffsetX, hitBoundry, horizontalButtonDropShadowOffset );
+		m_nextChopperButton = new dalberenButton(m_unpressedNextTexture, m_dropShadow256x128, (Screen.width*85)/100,  (Screen.height*25)/100, shadowSize, shadowAlpha, shadowOffset );
 		m_buttons.Add( m_nextChopperButton );
 		m_nextChopperButton.m_hitScaleX = 1.1f;
 		m_nextChopperButton.m_hitScaleY = 2.0f;
 		
-		m_playButton = new dalberenButton(m_unpressedPlayTexture, m_dropShadow512x128, (ScreenHandler.getScreenWidth()*3)/4, Screen.height - (verticalButtonOffsetY/2 + horizontalButtonOffsetY), horizontalButtonOffsetX, hitBoundry, horizontalButtonDropShadowOffset );
+		m_playButton = new dalberenButton(m_unpressedPlayTexture, m_dropShadow512x128, (ScreenHandler.getScreenWidth()*3)/4, Screen.height - (imageHeight/2 + horizontalButtonOffsetY), shadowSize, shadowAlpha, shadowOffset );
 		m_buttons.Add( m_playButton );
 		m_playButton.m_scale = screenScale;
 		m_playButton.m_hitScaleX = 1.1f;
 		m_playButton.m_hitScaleY = 2.0f;
 		
-		m_backButton = new dalberenButton(m_unpressedBackTexture, m_dropShadow512x128, (ScreenHandler.getScreenWidth()*1/4), Screen.height - (verticalButtonOffsetY/2 + horizontalButtonOffsetY), horizontalButtonOffsetX, hitBoundry, horizontalButtonDropShadowOffset );
+		m_backButton = new dalberenButton(m_unpressedBackTexture, m_dropShadow512x128, (ScreenHandler.getScreenWidth()*1/4), Screen.height - (imageHeight/2 + horizontalButtonOffsetY), shadowSize, shadowAlpha, shadowOffset );
 		m_buttons.Add( m_backButton );
 		m_backButton.m_scale = screenScale;
 		m_backButton.m_hitScaleX = 1.1f;

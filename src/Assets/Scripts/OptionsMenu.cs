@@ -76,9 +76,9 @@ public class OptionsMenu : BaseMenu
 		m_buttons = new List<dalberenButton>();
 		float scale = ScreenHandler.getScale();
 		int elementHeight = (int)(64f * scale);
-		int borderThickness = (int)(16f * scale);
+		int shadowSize = (int)(16f * scale);
 		int shadowOffset = (int)(8f * scale);
-		float pressTime = 0.3f;
+		float shadowAlpha = 0.3f;
 
 		m_scaledButtonHeight = (int)(m_unpressedBackTexture.height * scale);
 		m_scaledSmallButtonWidth = (int)(m_unpressedMusicOnTexture.width * scale);
@@ -88,8 +88,8 @@ public class OptionsMenu : BaseMenu
 									 m_dropShadow256x128,
 									 ScreenHandler.getScreenWidth() / 2 + m_scaledSmallButtonWidth / 2 + elementHeight / 2,
 									 (ScreenHandler.getScreenHeight() * 2) / 10,
-									 borderThickness,
-									 pressTime,
+									 shadowSize,
+									 shadowAlpha,
 									 shadowOffset );
 		m_buttons.Add(m_musicOnButton);
 		m_musicOnButton.m_scale = scale;
@@ -101,8 +101,8 @@ public class OptionsMenu : BaseMenu
 									 m_dropShadow256x128,
 									 ScreenHandler.getScreenWidth() / 2 +  m_scaledSmallButtonWidth / 2 + elementHeight / 2,
 									 (ScreenHandler.getScreenHeight() * 2) / 10,
-									 borderThickness,
-									 pressTime,
+									 shadowSize,
+									 shadowAlpha,
 									 shadowOffset );
 		m_buttons.Add(m_musicOffButton);
 		m_musicOffButton.m_scale = scale;
@@ -116,8 +116,8 @@ public class OptionsMenu : BaseMenu
 									 m_dropShadow512x128,
 									 ScreenHandler.getScreenWidth() / 2,
 									 (ScreenHandler.getScreenHeight() * 35) / 100,
-									 borderThickness,
-									 pressTime,
+									 shadowSize,
+									 shadowAlpha,
 									 shadowOffset );
 		m_buttons.Add(m_statsButton);
 		m_statsButton.m_scale = scale;
@@ -129,8 +129,8 @@ public class OptionsMenu : BaseMenu
 									 m_dropShadow512x128,
 									 ScreenHandler.getScreenWidth() / 2,
 									 (ScreenHandler.getScreenHeight() * 50) / 100,
-									 borderThickness,
-									 pressTime,
+									 shadowSize,
+									 shadowAlpha,
 									 shadowOffset );
 		m_buttons.Add(m_creditsButton);
 		m_creditsButton.m_scale = scale;
@@ -142,8 +142,8 @@ public class OptionsMenu : BaseMenu
 									 m_dropShadow512x128,
 									 ScreenHandler.getScreenWidth() / 2,
 									 (ScreenHandler.getScreenHeight() * 70) / 100,
-									 borderThickness,
-									 pressTime,
+									 shadowSize,
+									 shadowAlpha,
 									 shadowOffset );
 		m_buttons.Add(m_resetButton);
 		m_resetButton.m_scale = scale;
@@ -155,8 +155,8 @@ public class OptionsMenu : BaseMenu
 									 m_dropShadow512x128,
 									 ScreenHandler.getScreenWidth() / 2,
 									 ScreenHandler.getScreenHeight() - (m_scaledButtonHeight / 2 + elementHeight),
-									 borderThickness,
-									 pressTime,
+									 shadowSize,
+									 shadowAlpha,
 									 shadowOffset );
 		m_buttons.Add(m_backButton);
 		m_backButton.m_scale = scale;
@@ -168,8 +168,8 @@ public class OptionsMenu : BaseMenu
 												 m_dropShadow256x128,
 												 ScreenHandler.getScreenWidth() * 85 / 100,
 												 (ScreenHandler.getScreenHeight() * 30) / 100,
-												 borderThickness,
-												 pressTime,
+												 shadowSize,
+												 shadowAlpha,
 												 shadowOffset );
 		m_unlockChoppersButton.m_scale = scale;
 		m_unlockChoppersButton.m_hitScaleX = 1.1f;

@@ -25,9 +25,9 @@ public class PauseMainMenu : BaseMenu
 
 		float scale = ScreenHandler.getScale();
 		int elementHeight = (int)(64f * scale);
-		int borderThickness = (int)(16f * scale);
+		int shadowSize = (int)(16f * scale);
 		int shadowOffset = (int)(8f * scale);
-		float pressTime = 0.3f;
+		float shadowAlpha = 0.3f;
 
 		m_dropShadow512x128 = PauseMenuSystem.Instance.g_dropShadow512x128;
 
@@ -44,8 +44,8 @@ public class PauseMainMenu : BaseMenu
 												m_dropShadow512x128,
 												Screen.width * 3 / 4,
 												(int)(ScreenHandler.getScreenHeight()  - buttonHeight * 0.5f - elementHeight),
-												borderThickness,
-												pressTime,
+												shadowSize,
+												shadowAlpha,
 												shadowOffset );
 		m_buttons.Add(m_resumeButton);
 		m_resumeButton.m_triggerOnTouch = true;
@@ -57,8 +57,8 @@ public class PauseMainMenu : BaseMenu
 										 m_dropShadow512x128,
 										 Screen.width * 1 / 4,
 										 (int)(ScreenHandler.getScreenHeight() - buttonHeight * 1.5f - elementHeight * 2f),
-										 borderThickness,
-										 pressTime,
+										 shadowSize,
+										 shadowAlpha,
 										 shadowOffset );
 		m_buttons.Add(m_restartButton);
 		m_restartButton.m_hitScaleX = 1.1f;
@@ -69,8 +69,8 @@ public class PauseMainMenu : BaseMenu
 									  m_dropShadow512x128,
 									  Screen.width * 1 / 4,
 									  (int)(ScreenHandler.getScreenHeight()  - buttonHeight * 0.5f - elementHeight),
-									  borderThickness,
-									  pressTime,
+									  shadowSize,
+									  shadowAlpha,
 									  shadowOffset );
 		m_buttons.Add(m_exitButton);
 		m_exitButton.m_hitScaleX = 1.1f;

@@ -38,9 +38,9 @@ public class PauseMenu : BaseMenu
 		m_buttons = new List<dalberenButton>();
 		float scale = ScreenHandler.getScale();
 		int elementHeight = (int)(10f * scale);
-		int borderThickness = (int)(16f * scale);
+		int shadowSize = (int)(16f * scale);
 		int shadowOffset = (int)(8f * scale);
-		float pressTime = 0.3f;
+		float shadowAlpha = 0.3f;
 		
 		int scaledButtonWidth = (int)(m_pauseUnpressedTexture.width * scale);
 		int scaledButtonHeight = (int)(m_pauseUnpressedTexture.height * scale);
@@ -53,8 +53,8 @@ public class PauseMenu : BaseMenu
 									   m_dropShadow128x128,
 									   buttonX1,
 									   buttonY1,
-									   borderThickness,
-									   pressTime,
+									   shadowSize,
+									   shadowAlpha,
 									   shadowOffset );
 		m_buttons.Add(m_pauseButton);
 		m_pauseButton.m_scale = scale;
@@ -72,8 +72,8 @@ public class PauseMenu : BaseMenu
 										 m_dropShadow512x128,
 										 buttonX2,
 										 buttonY2,
-										 borderThickness,
-										 pressTime,
+										 shadowSize,
+										 shadowAlpha,
 										 shadowOffset );
 		m_buttons.Add(m_restartButton);
 		m_restartButton.m_scale = scale;

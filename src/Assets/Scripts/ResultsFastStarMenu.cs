@@ -64,12 +64,12 @@ public class ResultsFastStarMenu : BaseMenu
 		}
 		this.m_buttons = new List<dalberenButton>();
 		int bottomMargin = (int)(64f * this.m_scale);
-		int paddingX = (int)(16f * this.m_scale);
-		int paddingY = (int)(8f * this.m_scale);
-		float plateYOffset = 0.3f;
+		int shadowSize = (int)(16f * this.m_scale);
+		int shadowOffset = (int)(8f * this.m_scale);
+		float shadowAlpha = 0.3f;
 		float buttonHeight = (float)ResultsMenuSystem.Instance.g_nextLVLUnpressedTexture.height;
 		buttonHeight *= this.m_scale;
-		this.m_coolButton = new dalberenButton(ResultsMenuSystem.Instance.g_coolUnpressedTexture, this.m_dropShadow512x128, ScreenHandler.getScreenWidth() * 3 / 4, (int)((float)ScreenHandler.getScreenHeight() - buttonHeight * 0.5f - (float)bottomMargin * 1f), paddingX, plateYOffset, paddingY);
+		this.m_coolButton = new dalberenButton(ResultsMenuSystem.Instance.g_coolUnpressedTexture, this.m_dropShadow512x128, ScreenHandler.getScreenWidth() * 3 / 4, (int)((float)ScreenHandler.getScreenHeight() - buttonHeight * 0.5f - (float)bottomMargin * 1f), shadowSize, shadowAlpha, shadowOffset);
 		this.m_buttons.Add(this.m_coolButton);
 		this.m_coolButton.m_scale = this.m_scale;
 		this.m_coolButton.m_hitScaleX = 1.1f;

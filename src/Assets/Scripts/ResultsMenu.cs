@@ -120,33 +120,33 @@ public class ResultsMenu : BaseMenu
     m_buttons = new List<dalberenButton> ();
 
     int buttonEdgeGap = (int)( 64 * m_scale );
-    int buttonExtraEdgeGap = (int)( 16 * m_scale );
+    int shadowSize = (int)( 16 * m_scale );
 
     int shadowOffset = (int)( 8 * m_scale );
-    float engageRange = 0.30f;
+    float shadowAlpha = 0.30f;
 
     float restartHeight = ResultsMenuSystem.Instance.g_nextLVLUnpressedTexture.height;
     restartHeight *= m_scale;
 
-    m_nextButton = new dalberenButton ( ResultsMenuSystem.Instance.g_nextLVLUnpressedTexture, m_dropShadow512x128, Screen.width * 3 / 4, (int)( ScreenHandler.getScreenHeight () - restartHeight * 0.5f - buttonEdgeGap ), buttonExtraEdgeGap, engageRange, shadowOffset );
+    m_nextButton = new dalberenButton ( ResultsMenuSystem.Instance.g_nextLVLUnpressedTexture, m_dropShadow512x128, Screen.width * 3 / 4, (int)( ScreenHandler.getScreenHeight () - restartHeight * 0.5f - buttonEdgeGap ), shadowSize, shadowAlpha, shadowOffset );
     m_buttons.Add ( m_nextButton );
     m_nextButton.m_scale = m_scale;
     m_nextButton.m_hitScaleX = 1.1f;
     m_nextButton.m_hitScaleY = 2.0f;
 
-    m_restartButton = new dalberenButton ( ResultsMenuSystem.Instance.g_labelRestartTexture, m_dropShadow512x128, Screen.width * 1 / 4, (int)( ScreenHandler.getScreenHeight () - restartHeight * 1.5f - buttonEdgeGap * 2 ), buttonExtraEdgeGap, engageRange, shadowOffset );
+    m_restartButton = new dalberenButton ( ResultsMenuSystem.Instance.g_labelRestartTexture, m_dropShadow512x128, Screen.width * 1 / 4, (int)( ScreenHandler.getScreenHeight () - restartHeight * 1.5f - buttonEdgeGap * 2 ), shadowSize, shadowAlpha, shadowOffset );
     m_buttons.Add ( m_restartButton );
     m_restartButton.m_scale = m_scale;
     m_restartButton.m_hitScaleX = 1.1f;
     m_restartButton.m_hitScaleY = 2.0f;
 
-    m_exitButton = new dalberenButton ( ResultsMenuSystem.Instance.g_labelExitUnpressedTexture, m_dropShadow512x128, Screen.width * 1 / 4, (int)( ScreenHandler.getScreenHeight () - restartHeight * 0.5f - buttonEdgeGap ), buttonExtraEdgeGap, engageRange, shadowOffset );
+    m_exitButton = new dalberenButton ( ResultsMenuSystem.Instance.g_labelExitUnpressedTexture, m_dropShadow512x128, Screen.width * 1 / 4, (int)( ScreenHandler.getScreenHeight () - restartHeight * 0.5f - buttonEdgeGap ), shadowSize, shadowAlpha, shadowOffset );
     m_buttons.Add ( m_exitButton );
     m_exitButton.m_scale = m_scale;
     m_exitButton.m_hitScaleX = 1.1f;
     m_exitButton.m_hitScaleY = 2.0f;
 
-    m_unlockButton = new dalberenButton ( ResultsMenuSystem.Instance.g_nextLVLUnpressedTexture, m_dropShadow512x128, Screen.width * 3 / 4, (int)( ScreenHandler.getScreenHeight () - restartHeight * 0.5f - buttonEdgeGap ), buttonExtraEdgeGap, engageRange, shadowOffset );
+    m_unlockButton = new dalberenButton ( ResultsMenuSystem.Instance.g_nextLVLUnpressedTexture, m_dropShadow512x128, Screen.width * 3 / 4, (int)( ScreenHandler.getScreenHeight () - restartHeight * 0.5f - buttonEdgeGap ), shadowSize, shadowAlpha, shadowOffset );
     m_buttons.Add ( m_unlockButton );
     m_unlockButton.m_scale = m_scale;
     m_unlockButton.m_hitScaleX = 1.1f;

@@ -100,37 +100,37 @@ public class LevelSelectMenu : BaseMenu
 
         float screenScale = ScreenHandler.getScale();
         int bottomOffsetPixels = (int)(64.0f*screenScale);
-        int clickMaskDiameter = (int)(16.0f*screenScale);
+        int shadowSize = (int)(16.0f*screenScale);
         int dropShadowOffset = (int)(8.0f*screenScale);
 
-        float pressSpeed = 0.3f;
+        float shadowAlpha = 0.3f;
 
         float playButtonHeight = MainMenuSystem.Instance.g_unpressedPlayTexture.height;
         playButtonHeight *= m_scale;
 
         int buttonTextureHeight = (int)(m_unpressedNextTexture.height*screenScale);
 
-        m_previousLevelButton = new dalberenButton( m_unpressedPreviousTexture, m_dropShadow256x128, (int)(ScreenHandler.getScreenWidth()*(0.15f)), (int)(ScreenHandler.getScreenHeight()*m_levelButtonHeight), clickMaskDiameter, pressSpeed, dropShadowOffset);
+        m_previousLevelButton = new dalberenButton( m_unpressedPreviousTexture, m_dropShadow256x128, (int)(ScreenHandler.getScreenWidth()*(0.15f)), (int)(ScreenHandler.getScreenHeight()*m_levelButtonHeight), shadowSize, shadowAlpha, dropShadowOffset);
         m_buttons.Add( m_previousLevelButton );
         m_previousLevelButton.m_scale = screenScale;
         m_previousLevelButton.m_multiPress = true;
         m_previousLevelButton.m_hitScaleX = 1.1f;
         m_previousLevelButton.m_hitScaleY = 2.0f;
 
-        m_nextLevelButton = new dalberenButton( m_unpressedNextTexture, m_dropShadow256x128, (int)(ScreenHandler.getScreenWidth()*(0.85f)), (int)(ScreenHandler.getScreenHeight()*m_levelButtonHeight), clickMaskDiameter, pressSpeed, dropShadowOffset);
+        m_nextLevelButton = new dalberenButton( m_unpressedNextTexture, m_dropShadow256x128, (int)(ScreenHandler.getScreenWidth()*(0.85f)), (int)(ScreenHandler.getScreenHeight()*m_levelButtonHeight), shadowSize, shadowAlpha, dropShadowOffset);
         m_buttons.Add( m_nextLevelButton );
         m_nextLevelButton.m_scale = screenScale;
         m_nextLevelButton.m_multiPress = true;
         m_nextLevelButton.m_hitScaleX = 1.1f;
         m_nextLevelButton.m_hitScaleY = 2.0f;
 
-        m_playButton = new dalberenButton( m_unpressedPlayTexture, m_dropShadow512x128, ScreenHandler.getScreenWidth()*3/4, Screen.height - (buttonTextureHeight/2 + bottomOffsetPixels), clickMaskDiameter, pressSpeed, dropShadowOffset);
+        m_playButton = new dalberenButton( m_unpressedPlayTexture, m_dropShadow512x128, ScreenHandler.getScreenWidth()*3/4, Screen.height - (buttonTextureHeight/2 + bottomOffsetPixels), shadowSize, shadowAlpha, dropShadowOffset);
         m_buttons.Add( m_playButton );
         m_playButton.m_scale = screenScale;
         m_playButton.m_hitScaleX = 1.1f;
         m_playButton.m_hitScaleY = 2.0f;
 
-        m_backButton = new dalberenButton( m_unpressedBackTexture, m_dropShadow512x128, ScreenHandler.getScreenWidth()*1/4, Screen.height - (buttonTextureHeight/2 + bottomOffsetPixels), clickMaskDiameter, pressSpeed, dropShadowOffset);
+        m_backButton = new dalberenButton( m_unpressedBackTexture, m_dropShadow512x128, ScreenHandler.getScreenWidth()*1/4, Screen.height - (buttonTextureHeight/2 + bottomOffsetPixels), shadowSize, shadowAlpha, dropShadowOffset);
         m_buttons.Add( m_backButton );
         m_backButton.m_scale = screenScale;
         m_backButton.m_hitScaleX = 1.1f;

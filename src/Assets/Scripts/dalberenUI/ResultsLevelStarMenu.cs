@@ -69,15 +69,15 @@ public class ResultsLevelStarMenu : BaseMenu
 		
 		int spacing = (int)(64 * m_scale);
 		
-		int titleHeightSpacing = (int)(16 * m_scale);
+		int shadowSize = (int)(16 * m_scale);
 		int shadowOffset = (int)(8 * m_scale);
-		float titleCanvasPcent = 0.3f;
+		float shadowAlpha = 0.3f;
 		float buttonImageHeight = ResultsMenuSystem.Instance.g_nextLVLUnpressedTexture.height;
 		buttonImageHeight *= m_scale;
 		m_coolButton = new dalberenButton(ResultsMenuSystem.Instance.g_coolUnpressedTexture,
 			m_dropShadow512x128,
 			(ScreenHandler.getScreenWidth() * 3 / 4), (int)(ScreenHandler.getScreenHeight() - buttonImageHeight * 0.5f - spacing * 1),
-			titleHeightSpacing, titleCanvasPcent, shadowOffset);
+			shadowSize, shadowAlpha, shadowOffset);
 		m_buttons.Add(m_coolButton);
 		
 		m_coolButton.m_scale = m_scale;
