@@ -409,8 +409,8 @@ public class PausePreviewMenu : BaseMenu
 		}
 		float completeX = ScreenHandler.getScreenWidth() - buffer - textureWidth - bufferTexture - textureWidth - bufferTexture - textureWidth;
 		float completeY = barHeight * 0.5f - textureHeight * 0.5f;
-		Rect spawnRect = new Rect(completeX, completeY + posY, textureWidth, textureHeight);
-		GUI.DrawTexture(spawnRect, completeTexture, ScaleMode.StretchToFill, true);
+		Rect completeRect = new Rect(completeX, completeY + posY, textureWidth, textureHeight);
+		GUI.DrawTexture(completeRect, completeTexture, ScaleMode.StretchToFill, true);
 
 		bool starPerfect = m_starPerfect;
 		
@@ -427,8 +427,8 @@ public class PausePreviewMenu : BaseMenu
 		}
 		float perfectX = ScreenHandler.getScreenWidth() - buffer - textureWidth - bufferTexture - textureWidth;
 		float perfectY = barHeight * 0.5f - textureHeight * 0.5f;
-		Rect spawnRect2 = new Rect(perfectX, perfectY + posY, textureWidth, textureHeight);
-		GUI.DrawTexture(spawnRect2, perfectTexture, ScaleMode.StretchToFill, true);
+		Rect perfectRect = new Rect(perfectX, perfectY + posY, textureWidth, textureHeight);
+		GUI.DrawTexture(perfectRect, perfectTexture, ScaleMode.StretchToFill, true);
 		
 		bool starFast = m_starFast;
 		
@@ -445,7 +445,7 @@ public class PausePreviewMenu : BaseMenu
 		}
 		float fastX = ScreenHandler.getScreenWidth() - buffer - textureWidth;
 		float fastY = barHeight * 0.5f - textureHeight * 0.5f;
-		Rect spawnRect3 = new Rect(fastX, fastY + posY, textureWidth, textureHeight);
-		GUI.DrawTexture(spawnRect3, fastTexture, ScaleMode.StretchToFill, true);
+		Rect fastRect = new Rect(fastX, fastY + posY, textureWidth, textureHeight);
+		GUI.DrawTexture(fastRect, fastTexture, ScaleMode.StretchToFill, true);
 	}
 }

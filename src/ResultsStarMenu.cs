@@ -191,7 +191,7 @@ public class ResultsStarMenu : BaseMenu
 
             if(!bypass)
             {
-                bool dPressed = Input.GetKeyDown(KeyCode.LeftArrow);
+                bool leftPressed = Input.GetKeyDown(KeyCode.LeftArrow);
                 bool rightPressed =  Input.GetKeyDown(KeyCode.RightArrow);
                 rightPressed |= (Input.GetKeyDown(KeyCode.A));
                 rightPressed |= (Input.GetKeyDown(KeyCode.Z));
@@ -207,7 +207,7 @@ public class ResultsStarMenu : BaseMenu
 
                 rightPressed |= (Input.GetButtonDown("Proceed"));
 
-                if (dPressed || rightPressed)
+                if (leftPressed || rightPressed)
                 {
                     m_returnMenu = ResultsMenuSystem.Instance.getResultsMenu();
                     change = true;

@@ -166,18 +166,18 @@ public class StatsMenu : BaseMenu
         style.alignment = TextAnchor.MiddleCenter;
 		style.font = m_bigText;
         
-        float meatHeight = ScreenHandler.getScreenHeight() * 0.12f;
+        float headerHeight = ScreenHandler.getScreenHeight() * 0.12f;
 
         GUI.color = new Color(1.0f, 1.0f, 1.0f, m_baseAlpha * 0.3f);
         
-        GUI.DrawTexture(new Rect(0.0f, 0.0f, Screen.width, meatHeight), m_blankTexture, ScaleMode.StretchToFill, true, 0.0f);
+        GUI.DrawTexture(new Rect(0.0f, 0.0f, Screen.width, headerHeight), m_blankTexture, ScaleMode.StretchToFill, true, 0.0f);
 
 
         GUI.color = new Color(1.0f, 1.0f, 1.0f, m_baseAlpha);
         style.font = m_bigText;
         style.alignment = TextAnchor.MiddleLeft;
 
-        GUI.Label(new Rect(meatHeight * 0.25f, 0.0f, ScreenHandler.getScreenWidth(), meatHeight), "STATS");
+        GUI.Label(new Rect(headerHeight * 0.25f, 0.0f, ScreenHandler.getScreenWidth(), headerHeight), "STATS");
 
 
         DrawStat(style, 0.2f, "Levels Completed", SuperCore.instance().GetNumberOfLevelsCompleted().ToString());

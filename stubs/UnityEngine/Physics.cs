@@ -176,7 +176,7 @@ namespace UnityEngine
 		}
 
 		// On the ground, the wheel drives its body along its steered heading, brakes it and holds it from sliding sideways.
-		internal void step(float dt, int grounded)
+		internal void step(float dt, int wheelsOnBody)
 		{
 			Rigidbody body = drivenBody;
 			WheelHit hit;
@@ -194,7 +194,7 @@ namespace UnityEngine
 			Vector3 pointVelocity = body.velocity + Vector3.Cross(body.angularVelocity, at - centre);
 			float forwardSpeed = Vector3.Dot(pointVelocity, heading);
 			float sideSpeed = Vector3.Dot(pointVelocity, side);
-			float share = body.mass / Math.Max(grounded, 1);
+			float share = body.mass / Math.Max(wheelsOnBody, 1);
 			Vector3 force = heading * (motorTorque / radius * forwardFriction.stiffness);
 			float brake = Math.Min(brakeTorque / radius, Math.Abs(forwardSpeed) * share / dt);
 			force -= heading * (Math.Sign(forwardSpeed) * brake);

@@ -1071,8 +1071,7 @@ public class SuperCore
 	/// </summary>
 	public bool isPreviewMode()
 	{
-		bool falseValueToAvoidCompilerError = true;
-		return ( m_previewMode == falseValueToAvoidCompilerError );
+		return m_previewMode;
 	}
 
 

@@ -157,7 +157,7 @@ public class UnlockMenu : BaseMenu
 
             if (changedMenu == false)
             {
-                bool esc = Input.GetKeyDown(KeyCode.LeftArrow);
+                bool leftPressed = Input.GetKeyDown(KeyCode.LeftArrow);
 
                 bool press = false;
                 press = press || Input.GetKeyDown(KeyCode.RightArrow);
@@ -178,7 +178,7 @@ public class UnlockMenu : BaseMenu
 
                 press = press || Input.GetButtonDown("Proceed");
 
-                if (esc || press)
+                if (leftPressed || press)
                 {
                     exit = true;
 

@@ -24,18 +24,18 @@ public class CameraMover : MonoBehaviour {
             transform.LookAt( m_heliGO.transform.position );
         }
 
-        float profitTime = m_gameMonitorScript.getEndOfGameTime();
-        if ( profitTime > 0 ) {
+        float endOfGameTime = m_gameMonitorScript.getEndOfGameTime();
+        if ( endOfGameTime > 0 ) {
             float endOfGameTriggerTime = 0.6f;
-			profitTime = Mathf.Clamp( profitTime, 0, endOfGameTriggerTime );
-			float k = profitTime/(endOfGameTriggerTime);
+			endOfGameTime = Mathf.Clamp( endOfGameTime, 0, endOfGameTriggerTime );
+			float k = endOfGameTime/(endOfGameTriggerTime);
 			float zoomFactor = 1.0f;
 			float subphase = 1.0f + k*zoomFactor;
 			float zoomedInFOV = m_originalFOV * (1.0f/subphase);
 			float zoomedOutFOV = m_originalFOV * ( 1.0f/( 1.0f + 1.0f*zoomFactor ) );
 
-            zoomedInFOV = dalberenUtility.easeIn( profitTime, m_originalFOV, zoomedOutFOV, endOfGameTriggerTime );
-            zoomedInFOV = dalberenUtility.easeOut( profitTime, m_originalFOV, zoomedOutFOV, endOfGameTriggerTime );
+            zoomedInFOV = dalberenUtility.easeIn( endOfGameTime, m_originalFOV, zoomedOutFOV, endOfGameTriggerTime );
+            zoomedInFOV = dalberenUtility.easeOut( endOfGameTime, m_originalFOV, zoomedOutFOV, endOfGameTriggerTime );
 
             camera.fieldOfView = zoomedInFOV;
         }

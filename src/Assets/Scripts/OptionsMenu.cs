@@ -220,32 +220,32 @@ public class OptionsMenu : BaseMenu
 		{
 			bool exitMenu = false;
 			bool buttonPressed = false;
-			bool backButtonPressed = false;
+			bool proceedPressed = false;
 			
 			// Detect controller input.
-			backButtonPressed |= Input.GetKeyDown(KeyCode.A);
-			backButtonPressed |= Input.GetKeyDown(KeyCode.Z);
-			backButtonPressed |= Input.GetKeyDown(KeyCode.X);
-			backButtonPressed |= Input.GetKeyDown(KeyCode.C);
-			backButtonPressed |= Input.GetKeyDown(KeyCode.V);
-			backButtonPressed |= Input.GetKeyDown(KeyCode.B);
-			backButtonPressed |= Input.GetKeyDown(KeyCode.N);
-			backButtonPressed |= Input.GetKeyDown(KeyCode.M);
-			backButtonPressed |= Input.GetKeyDown(KeyCode.Space);
-			backButtonPressed |= Input.GetKeyDown(KeyCode.Return);
-			backButtonPressed |= Input.GetKeyDown(KeyCode.D);
+			proceedPressed |= Input.GetKeyDown(KeyCode.A);
+			proceedPressed |= Input.GetKeyDown(KeyCode.Z);
+			proceedPressed |= Input.GetKeyDown(KeyCode.X);
+			proceedPressed |= Input.GetKeyDown(KeyCode.C);
+			proceedPressed |= Input.GetKeyDown(KeyCode.V);
+			proceedPressed |= Input.GetKeyDown(KeyCode.B);
+			proceedPressed |= Input.GetKeyDown(KeyCode.N);
+			proceedPressed |= Input.GetKeyDown(KeyCode.M);
+			proceedPressed |= Input.GetKeyDown(KeyCode.Space);
+			proceedPressed |= Input.GetKeyDown(KeyCode.Return);
+			proceedPressed |= Input.GetKeyDown(KeyCode.D);
 			
-			backButtonPressed |= Input.GetButtonDown("Proceed");
+			proceedPressed |= Input.GetButtonDown("Proceed");
 			
 			
-			bool menuButtonPressed = false;
+			bool backPressed = false;
 			
-			menuButtonPressed |= Input.GetButtonDown("Back");
-			menuButtonPressed |= Input.GetKeyDown(KeyCode.Escape);
-			menuButtonPressed |= Input.GetKeyDown(KeyCode.Backspace);
+			backPressed |= Input.GetButtonDown("Back");
+			backPressed |= Input.GetKeyDown(KeyCode.Escape);
+			backPressed |= Input.GetKeyDown(KeyCode.Backspace);
 			
 			// If back is selected we exit.
-			if( menuButtonPressed )
+			if( backPressed )
 			{
 				m_returnMenu = MainMenuSystem.Instance.getMainMenu();
 				exitMenu = true;
@@ -358,7 +358,7 @@ public class OptionsMenu : BaseMenu
 		guiStyle.font = m_bigText;
 		
 		int SIZE = (int)(32f * m_scale);
-		float posX = Screen.height * 0.2f;
+		float labelHeight = Screen.height * 0.2f;
 		float height = ((float)ScreenHandler.getScreenHeight()) * 0.12f;
 
 		GUI.color = new Color(1f, 1f, 1f, m_baseAlpha * 0.3f);
@@ -372,7 +372,7 @@ public class OptionsMenu : BaseMenu
 		guiStyle.alignment = TextAnchor.MiddleRight;
 		
 		Vector2 msize = guiStyle.CalcSize(new GUIContent("MUSIC"));
-		GUI.Label(new Rect( ScreenHandler.getScreenWidth()*0.5f - msize.x - SIZE, ScreenHandler.getScreenHeight()*0.2f - posX / 2, msize.x, posX), "MUSIC");
+		GUI.Label(new Rect( ScreenHandler.getScreenWidth()*0.5f - msize.x - SIZE, ScreenHandler.getScreenHeight()*0.2f - labelHeight / 2, msize.x, labelHeight), "MUSIC");
 
 		GUI.color = new Color(1f, 1f, 1f, m_baseAlpha * 0.6f);
 		guiStyle.font = m_smallText;

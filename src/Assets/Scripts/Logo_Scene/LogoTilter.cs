@@ -24,10 +24,10 @@ public class LogoTilter : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        bool antiAlias = false;
+        bool noAntiAlias = false;
         if( QualitySettings.antiAliasing == 0 )
-            antiAlias = true;
-        if( antiAlias )
+            noAntiAlias = true;
+        if( noAntiAlias )
         {
             m_3dTitles.SetActive( false );
         }

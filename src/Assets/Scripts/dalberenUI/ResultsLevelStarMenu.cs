@@ -274,7 +274,7 @@ public class ResultsLevelStarMenu : BaseMenu
 	public override void Draw()
 	{
 		//time
-		float height = ResultsMenuSystem.Instance.m_starAppearCurve.Evaluate(m_baseTimer);
+		float starScale = ResultsMenuSystem.Instance.m_starAppearCurve.Evaluate(m_baseTimer);
 		float alpha = ResultsMenuSystem.Instance.m_starAppearAlphaCurve.Evaluate(m_baseTimer*2.0f);
 		
 		float midVal = m_baseTimer;
@@ -304,9 +304,9 @@ public class ResultsLevelStarMenu : BaseMenu
 		skinStyle.font = m_mediumText;
 		GUI.Label(new Rect(0.0f, Screen.height * 0.1f + titleMove, labelresultsWidth, labelresultsHeight), "Nice One!");
 		
-		float titleX = ScreenHandler.getScreenWidth() * 0.5f - (titleWidth * 0.5f) * height;
-		float titleY = ScreenHandler.getScreenHeight() * 0.5f - (titleHeight * 0.5f) * height;
-		Rect starPos = new Rect(titleX, titleY, titleWidth * height, titleHeight * height);
+		float titleX = ScreenHandler.getScreenWidth() * 0.5f - (titleWidth * 0.5f) * starScale;
+		float titleY = ScreenHandler.getScreenHeight() * 0.5f - (titleHeight * 0.5f) * starScale;
+		Rect starPos = new Rect(titleX, titleY, titleWidth * starScale, titleHeight * starScale);
 		GUI.color = new Color(1.0f, 1.0f, 1.0f, alpha);
 		GUI.DrawTexture(starPos, m_starTexture, ScaleMode.StretchToFill, true);
 		
