@@ -576,7 +576,7 @@ public class ResultsStarMenu : BaseMenu
 
         float yTween = 0.05f;
 
-        GUI.color = new Color(0.0f, 0.0f, 0.0f, (float)baseAlpha * 0.6f);
+        GUI.color = new Color(0.0f, 0.0f, 0.0f, baseAlpha * 0.6f);
         GUI.DrawTexture(new Rect(0, (float)ScreenHandler.getScreenHeight() * (0.5f + yTween), Screen.width, ScreenHandler.getScreenHeight() * 0.25f), ResultsMenuSystem.Instance.g_blankTexture, ScaleMode.StretchToFill, true, 0);
 
         // placeholder message
@@ -588,9 +588,9 @@ public class ResultsStarMenu : BaseMenu
 
         labelStyle.font = m_bigText;
         labelStyle.alignment = TextAnchor.MiddleCenter;
-        GUI.color = new Color(0.0f, 0.0f, 0.0f, 1.0f * (float)baseAlpha);
+        GUI.color = new Color(0.0f, 0.0f, 0.0f, 1.0f * baseAlpha);
         GUI.Label(new Rect(drawX, drawY + 2, drawWidth, textHeight), message);
-        GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f * (float)baseAlpha);
+        GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f * baseAlpha);
         GUI.Label(new Rect(drawX, drawY, drawWidth, textHeight), message);
 
 
@@ -601,9 +601,9 @@ public class ResultsStarMenu : BaseMenu
 
         labelStyle.font = m_mediumText;
         labelStyle.alignment = TextAnchor.MiddleCenter;
-        GUI.color = new Color(0.0f, 0.0f, 0.0f, 1.0f * (float)baseAlpha);
+        GUI.color = new Color(0.0f, 0.0f, 0.0f, 1.0f * baseAlpha);
         GUI.Label(new Rect(drawX, drawY + 2, drawWidth, textHeight), messageTwo);
-        GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f * (float)baseAlpha);
+        GUI.color = new Color(1.0f, 1.0f, 1.0f, 1.0f * baseAlpha);
         GUI.Label(new Rect(drawX, drawY, drawWidth, textHeight), messageTwo);
     }
 }

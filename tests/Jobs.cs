@@ -336,7 +336,7 @@ public class Jobs
 	[Fact]
 	public void Job18_ChopperUnlock()
 	{
-		using (Game g = new Game(Records(10, 7, Enumerable.Range(15, 33).ToArray()).Append("level 15").ToArray()))
+		using (Game g = new Game(Records(10, 7, Enumerable.Range(15, LevelCount - 15).ToArray()).Append("level 15").ToArray()))
 		{
 			g.Fly("Level_E16", 200).Steps("key Return; key Return; key Return");
 			Assert.Equal("UnlockScene", Scene);

@@ -18,7 +18,7 @@ public class Records
 
 	static int Mask(SuperCore core, int level)
 	{
-		return (core.getLevelStarComplete(level) ? 1 : 0) | (core.getLevelStarPerfect(level) ? 2 : 0) | (core.getLevelStarFastest(level) ? 4 : 0);
+		return (core.getLevelStarComplete(level) ? LevelRecord.STARTYPE_COMPLETE : 0) | (core.getLevelStarPerfect(level) ? LevelRecord.STARTYPE_PERFECT : 0) | (core.getLevelStarFastest(level) ? LevelRecord.STARTYPE_BESTTIME : 0);
 	}
 
 	[Theory]
@@ -151,7 +151,7 @@ public class Records
 			Assert.Equal(read ? 7 : 0, Mask(core, 40));
 			Assert.Equal(read ? 40 : 0, core.getChosenLevel());
 			Assert.Equal(read ? 2 : 0, core.getChosenWorld());
-			Assert.Equal(read ? 3 : 2, core.getChosenChopper());
+			Assert.Equal(read ? (int)ChopperHandler.ChopperType.UFO : (int)ChopperHandler.ChopperType.Pro, core.getChosenChopper());
 			Assert.Equal(read, core.isChopperUnlocked(ChopperHandler.ChopperType.UFO));
 			Assert.Equal(!read, core.isMusicOn());
 			Assert.Equal(read ? 6 : 0, core.GetNumberOfGemsCollected());

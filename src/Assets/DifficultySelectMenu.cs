@@ -463,13 +463,11 @@ public class DifficultySelectMenu : BaseMenu
 			}
 		}
 	
-		bool star = SuperCore.instance().getWorldStarComplete(SuperCore.instance().getChosenWorld());
-			
 		//Stars
 		float starY = 0.7f;
 		//Star 1
 		{
-			bool complete = star;
+			bool complete = SuperCore.instance().getWorldStarComplete(SuperCore.instance().getChosenWorld());
 			
 			GUI.color = new Color(1.0f,1.0f,1.0f,1.0f);
 			Texture active = null;

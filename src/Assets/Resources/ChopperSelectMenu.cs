@@ -286,9 +286,9 @@ public class ChopperSelectMenu : BaseMenu
 					Renderer[] renderers = m_heli.GetComponentsInChildren<Renderer>();
 					foreach(Renderer renderer in renderers)
 					{
-						if( !(renderer.material as Material).name.Contains("RotorMaterial") )
+						if( !renderer.material.name.Contains("RotorMaterial") )
 						{
-							if( (renderer.material as Material).name.Contains("Canopy") )
+							if( renderer.material.name.Contains("Canopy") )
 							{
 								renderer.material.color = new Color( 0.3f, 0.3f, 0.3f, 0.8f );
 							}
@@ -527,13 +527,13 @@ public class ChopperSelectMenu : BaseMenu
 		levelTextStyle.alignment = TextAnchor.MiddleLeft;
 		GUI.Label( new Rect(backdropHeight*0.25f, 0.00f, ScreenHandler.getScreenWidth(), backdropHeight), "CHOOSE CHOPPER");
 		
-		string completedS = string.Format("{0} of {1}", m_chopper+1, 6 );
+		string chopperNumber = string.Format("{0} of {1}", m_chopper+1, (int)ChopperHandler.ChopperType.NumberOfChopperTypes );
 			
 		GUI.color = new Color( 1.0f, 1.0f, 1.0f, m_baseAlpha * 0.6f );
 		levelTextStyle.font = m_smallText;
 
 		levelTextStyle.alignment = TextAnchor.UpperLeft;
-		GUI.Label( new Rect(ScreenHandler.getScreenWidth()* 0.025f , ScreenHandler.getScreenHeight()*0.12f, width, height), completedS);	
+		GUI.Label( new Rect(ScreenHandler.getScreenWidth()* 0.025f , ScreenHandler.getScreenHeight()*0.12f, width, height), chopperNumber);	
 		
 		levelTextStyle.alignment = TextAnchor.MiddleCenter;
 		

@@ -32,10 +32,10 @@ public class ButtonScript : MonoBehaviour {
     }
 
     private bool isPointInButton( Vector3 point ) {
-        int textureX = (int)Screen.width / 2 - m_unpressedTexture.width / 2;
-        int textureX2 = (int)Screen.width / 2 + m_unpressedTexture.width / 2;
+        int textureX = Screen.width / 2 - m_unpressedTexture.width / 2;
+        int textureX2 = Screen.width / 2 + m_unpressedTexture.width / 2;
 
-        int textureY = (int)Screen.height - (100 - m_unpressedTexture.height / 2 );
+        int textureY = Screen.height - (100 - m_unpressedTexture.height / 2 );
         int textureY2 = textureY - m_unpressedTexture.height;
 
         // hit test with screen space mouse
@@ -164,12 +164,12 @@ public class ButtonScript : MonoBehaviour {
 
             GUI.color = new Color(1,1,1,m_alpha*m_alpha);
 
-            int x = (int)Screen.width / 2 - t.width / 2;
+            int x = Screen.width / 2 - t.width / 2;
             int y = 100 - t.height / 2;
             GUI.DrawTexture(new Rect(x, y , t.width, t.height), t, ScaleMode.ScaleToFit, true, 0 );
 			
             t = m_labelTechniqueTexture;
-            x = (int)Screen.width / 2 - t.width / 2;
+            x = Screen.width / 2 - t.width / 2;
             y = 100 - t.height / 2;
             GUI.DrawTexture(new Rect(x, y + offset , t.width, t.height), t, ScaleMode.ScaleToFit, true, 0 );
 

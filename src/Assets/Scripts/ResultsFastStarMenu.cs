@@ -258,7 +258,7 @@ public class ResultsFastStarMenu : BaseMenu
 		style.alignment = TextAnchor.UpperLeft;
 		style.font = this.m_bigText;
 		float width = ScreenHandler.getScreenWidth() * 1f;
-		float lineHeight = (float)style.lineHeight;
+		float lineHeight = style.lineHeight;
 		float startY = 0f * this.m_scale;
 		float startX = 20f * this.m_scale;
 		float x = startX;

@@ -618,7 +618,7 @@ public class ResultsMenu : BaseMenu
         targetSubtleString = "Too slow!";
       }
 
-      for ( int i = 0; i < 4 ; i++ )
+      for ( int i = 0; i < (int)ResultType.NumberOfResultTypes ; i++ )
       {
         bool activeSection = false;
         float drawOffsetX = 0;
