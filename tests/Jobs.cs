@@ -1,4 +1,4 @@
-// One short test a job of /work/shared/JOBS.md, played through the player's scenes as a user plays them.
+// One short test for each job the game offers, played through the player's scenes as a user plays them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
